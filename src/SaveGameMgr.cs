@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or methods.
+/// </summary>
+public class SaveGameMgr : MonoBehaviour 
+{
+}
