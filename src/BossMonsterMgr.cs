@@ -100,7 +100,7 @@ public class BossMonsterMgr : MonoBehaviour
 	{
 		// The countdown length is read fresh on each reset, so a new boss time value applies from
 		// the next cycle.
-		_totalTime = SystemDataMgr._systemDataMgr._bossTimeValue;
+		_totalTime = SystemFormulaMgr._systemFormulaMgr.CooltimeBoss();
 		_currentTime = _totalTime;
 		_onBoss = false;
 		_bossGaugeGroup.SetActive(false);

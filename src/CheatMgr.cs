@@ -21,13 +21,13 @@ public class CheatMgr : MonoBehaviour
 	void CheatMaxUserLevel()
 	{
 		// The level is saved as a string.
-		PlayerPrefs.SetString("MyLevelLong", "3000");
+		PlayerPrefs.SetString("MyLevel", "3000");
 	}
 
 	void CheatMaxLevel()
 	{
 		PlayerPrefs.SetInt("MyLevel", 699);
-		PlayerPrefs.SetString("MyLevelLong", "699");
+		PlayerPrefs.SetString("MyLevel", "699");
 		PlayerPrefs.SetString("MyGold", "1");
 		PlayerPrefs.SetString("MyGoldB", "0");			
 		PlayerPrefs.SetString("MyRuby", "1");

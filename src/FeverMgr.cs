@@ -20,12 +20,12 @@ public class FeverMgr : MonoBehaviour
 		FeverReset();
 	}
 	/// <summary>
-	/// Restarts the charge countdown from the configured fever time, with the fever button shown
+	/// Restarts the charge countdown from the fever time less its buff, with the fever button shown
 	/// but not clickable.
 	/// </summary>
 	void FeverReset()
 	{
-		_totalTime = SystemDataMgr._systemDataMgr._feverTimeValue;
+		_totalTime = SystemFormulaMgr._systemFormulaMgr.CooltimeFever();
 		_currentTime = _totalTime;
 		_onFever = false;
 		_onReady = true;

@@ -10,6 +10,7 @@ public class PlayTimeMgr : MonoBehaviour {
 	void Start () {
 		// Runs the offline-gold check once at startup as if focus had just been gained.
 		OnApplicationFocus(true);
+		StartCoroutine(PlayTimeSave());
 	}
 
 
@@ -52,6 +53,7 @@ public class PlayTimeMgr : MonoBehaviour {
 		Debug.Log("delayTime is "+ _delayTime.ToString());
 
 		SystemMgr._systemMgr.SubmitDelayTimeGold(_delayTime);
+		ConquestMgr._conquestMgr.SendMessage("SubmitDelayTimeCount", _delayTime);
 
 		// Saves the time after granting so the same offline time is not counted twice.
 		SaveCurrentSystemTime();

@@ -16,7 +16,7 @@ public class RebirthStateReset : MonoBehaviour
     void RebirthGoStateReset()
     {
         PlayerPrefs.SetInt("MyLevel", 1);
-        PlayerPrefs.SetString("MyLevelLong", "1"); 
+        PlayerPrefs.SetString("MyLevel", "1"); 
         PlayerPrefs.SetString("MyGold", "1");
         PlayerPrefs.SetString("MyGoldB", "0"); 
         PlayerPrefs.SetInt("UnitCount", 1);
