@@ -19,14 +19,14 @@ public class RebirthStateReset : MonoBehaviour
         PlayerPrefs.SetString("MyLevel", "1"); 
         PlayerPrefs.SetString("MyGold", "1");
         PlayerPrefs.SetString("MyGoldB", "0"); 
-        PlayerPrefs.SetInt("UnitCount", 1);
-        PlayerPrefs.SetInt("UnitDigGold", 1);
-        PlayerPrefs.SetInt("UnitSpeed", 1);
-        PlayerPrefs.SetInt("UnitDigTime", 1);
-        PlayerPrefs.SetInt("UnitCriRate", 1);
-        PlayerPrefs.SetInt("HomeLevel", 1);
-        PlayerPrefs.SetInt("FeverCharge", 1);
-        PlayerPrefs.SetInt("SkillCooltime", 1);
+        PlayerPrefs.SetInt("HeroCount", 1);
+        PlayerPrefs.SetInt("HeroStr", 1);
+        PlayerPrefs.SetInt("HeroEarnGold", 1);
+        PlayerPrefs.SetInt("TapGold", 1);
+        PlayerPrefs.SetInt("WorkerCount", 1);
+        PlayerPrefs.SetInt("WorkerSpeed", 1);
+        PlayerPrefs.SetInt("WorkerEarnGold", 1);
+        PlayerPrefs.SetInt("ChestCharge", 1);
         // Resetting the last play time keeps elapsed time from before the rebirth from counting
         // afterwards.
         PlayerPrefs.SetString("LastPlayTime", System.DateTime.Now.ToString()); 
