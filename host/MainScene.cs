@@ -327,6 +327,7 @@ public static class MainScene
 		});
 
 		GameObject _button = Make.Button("Bn_Cooltime").gameObject;
+		_button.GetComponent<BoxCollider>().enabled = false;
 		Make.Obj("CooltimeButton").Add<CooltimeButton>(c => {
 			c._buttonObj = _button;
 			c._coverSprite = Make.Sprite("Sprite_CooltimeCover", _button);

@@ -188,7 +188,7 @@ public class RareItemState : MonoBehaviour
     }
 
     /// <summary>
-    /// Crafting sets the count to exactly 1, consumes the quest items and then refreshes all 20
+    /// Crafting sets the count to exactly 1, consumes the quest items and then refreshes all 30
     /// rare slots, since other recipes may share the same quest item.
     /// </summary>
     void MakeItem()
@@ -210,9 +210,9 @@ public class RareItemState : MonoBehaviour
             PlayerPrefs.SetInt("Item_" + _questItemId.ToString(), _findItemCount);
             _findItemState.SendMessage("SlotStart");
 
-            for (int i = 0; i < 20; ++i)
+            for (int i = 0; i < 30; ++i)
             {
-                // Every slot named RareItemSlot_0 to RareItemSlot_19 must exist or GameObject.Find
+                // Every slot named RareItemSlot_0 to RareItemSlot_29 must exist or GameObject.Find
                 // returns null and this throws.
                 GameObject.Find("RareItemSlot_" + i.ToString()).SendMessage("ItemGetUpdate");
             }
@@ -233,7 +233,7 @@ public class RareItemState : MonoBehaviour
             PlayerPrefs.SetInt("EquipRareItem", _itemId);
             _itemMgr.EquipItemInfo();
 
-            for (int i = 0; i < 20; ++i)
+            for (int i = 0; i < 30; ++i)
             {
                 GameObject.Find("RareItemSlot_" + i.ToString()).SendMessage("ItemGetUpdate");
             }
