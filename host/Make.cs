@@ -58,7 +58,7 @@ public static class Make
 	public static GameObject Pop(GameObject obj)
 	{
 		obj.Add<TweenScale>(t => { t.from = new Vector3(1.2f, 1.2f, 1); t.to = Vector3.one; t.enabled = false; });
-		obj.Add<ObjTweenScale>();
+		obj.Add<ObjTweenScale>(o => o._target = obj);
 		return obj;
 	}
 
