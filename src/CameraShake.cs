@@ -50,7 +50,7 @@ public class CameraShake : MonoBehaviour
             {
                 // Small leftover values snap to zero and the camera returns to rest.
                 shake = 0f;
-                _onShake = false;
+                AllShakeOff();
                 camTransform.localPosition = originalPos;
             }
         }
