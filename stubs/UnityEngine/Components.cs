@@ -4,7 +4,8 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float aspect = 0.5625f;
+		/// <summary>The screen's shape (a 1080x2160 phone) until set.</summary>
+		public float aspect = 0.5f;
 
 		/// <summary>The first enabled Camera on an active object tagged MainCamera.</summary>
 		public static Camera main
