@@ -23,12 +23,7 @@ public class FieldTests
 	/// <summary>From a first launch to Main, then the given prefs, then a second launch into Main.</summary>
 	static Game Seeded(System.Action set)
 	{
-		Game _game = new Game().ToMain();
-		set();
-		PlayerPrefs.Save();
-		_game.Launch();
-		_game.Run("wait 5");
-		return _game;
+		return new Game().ToMain().Relaunch(set, 5);
 	}
 
 	[Fact]

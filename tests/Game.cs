@@ -27,6 +27,15 @@ public sealed class Game : IDisposable
 		GameHost.Start(language, platform, _save);
 	}
 
+	/// <summary>Sets saved values, then launches again on that save and runs on for the given seconds.</summary>
+	public Game Relaunch(Action set, float seconds = 3, string language = "English", string platform = "Android")
+	{
+		set();
+		PlayerPrefs.Save();
+		Launch(language, platform);
+		return Run("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+	}
+
 	public Game Run(params string[] lines)
 	{
 		foreach(string _line in lines) GameHost.Execute(_line);

@@ -18,13 +18,13 @@ public class KingdomTests
 
 	static void Relaunch(Game game, params object[] keyValues)
 	{
-		for(int i = 0; i < keyValues.Length; i += 2)
-		{
-			if(keyValues[i + 1] is int) PlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
-			else PlayerPrefs.SetString((string)keyValues[i], (string)keyValues[i + 1]);
-		}
-		game.Launch();
-		game.Run("wait 3");
+		game.Relaunch(() => {
+			for(int i = 0; i < keyValues.Length; i += 2)
+			{
+				if(keyValues[i + 1] is int) PlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
+				else PlayerPrefs.SetString((string)keyValues[i], (string)keyValues[i + 1]);
+			}
+		});
 		Assert.Equal("Main", Engine.ActiveScene);
 	}
 

@@ -12,13 +12,10 @@ public class ServiceTests
 	/// <summary>A first launch into Main, then the given level and gold, and a launch on that save.</summary>
 	static Game AtLevel(string level, string platform = "Android")
 	{
-		Game _game = new Game("English", platform).ToMain();
-		PlayerPrefs.SetString("MyLevel", level);
-		PlayerPrefs.SetString("MyGold", "100000000");
-		PlayerPrefs.Save();
-		_game.Launch("English", platform);
-		_game.Run("wait 3");
-		return _game;
+		return new Game("English", platform).ToMain().Relaunch(() => {
+			PlayerPrefs.SetString("MyLevel", level);
+			PlayerPrefs.SetString("MyGold", "100000000");
+		}, 3, "English", platform);
 	}
 
 	static float RatePopupX()
@@ -36,10 +33,7 @@ public class ServiceTests
 			Assert.False(Active("PostItem_2") || Active("PostItem_3"));
 			Assert.Equal("", _game.Text("LabelInfoMessage"));
 
-			PlayerPrefs.SetString("CsCode", "Player1234111a");
-			PlayerPrefs.Save();
-			_game.Launch();
-			_game.Run("wait 3");
+			_game.Relaunch(() => PlayerPrefs.SetString("CsCode", "Player1234111a"));
 			Assert.True(Active("PostItem_2"));
 			Assert.False(Active("PostItem_3"));
 			long _gold = SystemMgr._systemMgr._myGold;
