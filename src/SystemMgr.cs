@@ -342,9 +342,9 @@ public class SystemMgr : MonoBehaviour
             _currentUnitCount++;
         }
 
-        // The overflow payout loop is started here only when more than _unitLimitCount units were
-        // skipped. The flag keeps a second loop from starting alongside it.
-        if(_unitOverCount > _unitLimitCount && _isUnitOverCount == false)
+        // The overflow payout loop is started here once any unit was skipped. The flag keeps a
+        // second loop from starting alongside it.
+        if(_unitOverCount > 0 && _isUnitOverCount == false)
         {
             _isUnitOverCount = true;
             StartCoroutine(SubmitGoldOverUnit());
@@ -928,8 +928,8 @@ public class SystemMgr : MonoBehaviour
             SpendRuby(_needRuby);
             _buffLvupGoldDownLv++;
             PlayerPrefs.SetInt("PurchaseBuff_1", _buffLvupGoldDownLv);
-            AllNeedGoldCount();
             BuffMgr._buffMgr.AllBuffUpdate();
+            AllNeedGoldCount();
             GameObject _button = GameObject.Find("Bn_ShopClose");
             _button.SendMessage("OnClick");
             MyLevelUp(1);
