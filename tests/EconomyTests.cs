@@ -8,22 +8,6 @@ using Xunit;
 /// <summary>Jobs 5 to 9: tap and camera, units and gold, upgrades and achievements, ruby shop, offline gold.</summary>
 public class EconomyTests
 {
-	/// <summary>A save seeded by a first launch, changed by the given keys (string values, or int with "i:"), then a launch into Main.</summary>
-	static Game Seeded(params string[] prefs)
-	{
-		Game _game = new Game().ToMain();
-		for(int i = 0; i < prefs.Length; i += 2)
-		{
-			if(prefs[i + 1].StartsWith("i:")) PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1].Substring(2)));
-			else PlayerPrefs.SetString(prefs[i], prefs[i + 1]);
-		}
-		PlayerPrefs.Save();
-		_game.Launch();
-		_game.Run("wait 3");
-		Assert.Equal("Main", Engine.ActiveScene);
-		return _game;
-	}
-
 	static long Gold { get { return SystemMgr._systemMgr._myGoldB * 1000000000000000 + SystemMgr._systemMgr._myGold; } }
 
 	static long Ruby { get { return SystemMgr._systemMgr._myRuby; } }
@@ -41,7 +25,7 @@ public class EconomyTests
 	[Fact]
 	public void TapGivesTapGoldAndTheCameraTakesTurnZoomAndUiLock()
 	{
-		using(Game _game = Seeded("TapGold", "i:1000", "HeroCount", "i:0", "WorkerCount", "i:0"))
+		using(Game _game = Game.Seeded("TapGold", 1000, "HeroCount", 0, "WorkerCount", 0))
 		{
 			long _gold = Gold;
 			_game.Run("tap Field");
@@ -78,7 +62,7 @@ public class EconomyTests
 	[Fact]
 	public void HeroesAndWorkersSpawnByLevelFightAndBringGoldHome()
 	{
-		using(Game _game = Seeded("HeroCount", "i:3", "WorkerCount", "i:2", "TapGold", "i:10", "HeroEarnGold", "i:1000", "WorkerEarnGold", "i:1000000", "MyGold", "0"))
+		using(Game _game = Game.Seeded("HeroCount", 3, "WorkerCount", 2, "TapGold", 10, "HeroEarnGold", 1000, "WorkerEarnGold", 1000000, "MyGold", "0"))
 		{
 			long _gold = Gold;
 			_game.Run("wait 4");
@@ -98,7 +82,7 @@ public class EconomyTests
 	[Fact]
 	public void UnitsPastTheLimitArePaidAtLaunchWithoutBeingShown()
 	{
-		using(Game _game = Seeded("UnitLimitCount", "i:3", "HeroCount", "i:4", "WorkerCount", "i:1", "HeroEarnGold", "i:1000", "MyGold", "0"))
+		using(Game _game = Game.Seeded("UnitLimitCount", 3, "HeroCount", 4, "WorkerCount", 1, "HeroEarnGold", 1000, "MyGold", "0"))
 		{
 			long _gold = Gold;
 			_game.Run("wait 6");
@@ -111,7 +95,7 @@ public class EconomyTests
 	public void EachUpgradeRaisesItsLevelAndTheKingdomLevelUnlocksAchievements()
 	{
 		string[] _names = { "HeroCount", "HeroStr", "HeroEarnGold", "TapGold", "WorkerCount", "WorkerSpeed", "WorkEarnGold", "ChestCharge" };
-		using(Game _game = Seeded("MyGold", "1000000"))
+		using(Game _game = Game.Seeded("MyGold", "1000000"))
 		{
 			long _gold = Gold;
 			foreach(string _name in _names)
@@ -141,7 +125,7 @@ public class EconomyTests
 	[Fact]
 	public void WithoutEnoughGoldAnUpgradeShowsTheMessageAndChangesNothing()
 	{
-		using(Game _game = Seeded("MyGold", "0", "HeroCount", "i:10"))
+		using(Game _game = Game.Seeded("MyGold", "0", "HeroCount", 10))
 		{
 			long _gold = Gold;
 			_game.Run("click Bn_HeroCount");
@@ -159,7 +143,7 @@ public class EconomyTests
 	[Fact]
 	public void AnUpgradeBorrowsFromTheHighGoldPart()
 	{
-		using(Game _game = Seeded("MyGold", "0", "MyGoldB", "1", "HeroStr", "i:2"))
+		using(Game _game = Game.Seeded("MyGold", "0", "MyGoldB", "1", "HeroStr", 2))
 		{
 			_game.Run("click Bn_HeroStr");
 			Assert.Equal("Level 3", _game.Text("Label_HeroStrLv"));
@@ -171,7 +155,7 @@ public class EconomyTests
 	[Fact]
 	public void AnAchievementUnlocksOnceAtItsThreshold()
 	{
-		using(Game _game = Seeded("MyLevel", "48", "AchieveA0", "i:1", "MyGold", "1000"))
+		using(Game _game = Game.Seeded("MyLevel", "48", "AchieveA0", 1, "MyGold", "1000"))
 		{
 			_game.Run("click Bn_TapGold");
 			Assert.Equal("0", _game.Pref("AchieveA1"));
@@ -187,7 +171,7 @@ public class EconomyTests
 	[Fact]
 	public void RubyShopSellsBuffsGoldAndFreeRubyAndPaidRubyOnlyWhenPaid()
 	{
-		using(Game _game = Seeded("MyRuby", "200", "TapGold", "i:100", "HeroStr", "i:20"))
+		using(Game _game = Game.Seeded("MyRuby", "200", "TapGold", 100, "HeroStr", 20))
 		{
 			Assert.Equal("50", _game.Text("Label_BuyBuffEarnGoldUpRuby"));
 			Assert.Equal("Earn gold 10% up", _game.Text("Label_BuyBuffEarnGoldUpInfo"));
@@ -228,7 +212,7 @@ public class EconomyTests
 	[Fact]
 	public void ABuffAtTheCapOrWithTooFewRubiesChangesNothing()
 	{
-		using(Game _game = Seeded("MyRuby", "10", "PurchaseBuff_0", "i:10"))
+		using(Game _game = Game.Seeded("MyRuby", "10", "PurchaseBuff_0", 10))
 		{
 			Assert.Equal("MAX", _game.Text("Label_BuyBuffEarnGoldUpRuby"));
 			Assert.Equal("Earn gold 100% up", _game.Text("Label_BuyBuffEarnGoldUpInfo"));
@@ -249,7 +233,7 @@ public class EconomyTests
 	[Fact]
 	public void TimeAwayPaysOfflineGoldAndConquestCountAndLosingFocusSavesTheTime()
 	{
-		using(Game _game = Seeded("LastPlayTime", Ago(10), "ConquestLv0", "i:2", "MyGold", "0"))
+		using(Game _game = Game.Seeded("LastPlayTime", Ago(10), "ConquestLv0", 2, "MyGold", "0"))
 		{
 			Assert.Equal("1,200", _game.Text("Label_DelayTimeGold"));
 			Assert.Equal(new Vector3(0, 230, 0), GameObject.Find("Label_DelayTimeGold").transform.localPosition);
@@ -267,7 +251,7 @@ public class EconomyTests
 	[Fact]
 	public void OfflineGoldStopsAt48HoursAndNeedsThreeMinutes()
 	{
-		using(Game _game = Seeded("LastPlayTime", Ago(100), "MyGold", "0"))
+		using(Game _game = Game.Seeded("LastPlayTime", Ago(100), "MyGold", "0"))
 		{
 			Assert.Equal("5,760", _game.Text("Label_DelayTimeGold"));
 			PlayerPrefs.SetString("LastPlayTime", Ago(2.0 / 60));

@@ -5,14 +5,9 @@ using Xunit;
 /// <summary>Jobs 10 to 14: buildings, conquest, items, chest, boss.</summary>
 public class FieldTests
 {
-	static T Get<T>(string name) where T : Component
-	{
-		return GameObject.Find(name).GetComponent<T>();
-	}
-
 	static bool Clickable(string name)
 	{
-		return Get<BoxCollider>(name).enabled;
+		return Game.Get<BoxCollider>(name).enabled;
 	}
 
 	static long Gold(Game game)
@@ -37,7 +32,7 @@ public class FieldTests
 			for(int i = 0; i < 10; i++) _game.Run("click Building0");
 			Assert.Equal("10", _game.Pref("BuildingLv0"));
 			Assert.InRange(_gold - Gold(_game), 27400000, 27500000);
-			Assert.Equal(10000, Get<BuildingState>("Building0")._buildingGetGold);
+			Assert.Equal(10000, Game.Get<BuildingState>("Building0")._buildingGetGold);
 			Assert.True(Clickable("Building1"));
 			Assert.False(Clickable("Building2"));
 			_game.Run("click Building1");
@@ -56,7 +51,7 @@ public class FieldTests
 	{
 		using(Game _game = Seeded(() => { PlayerPrefs.SetInt("BuildingLv0", 9); PlayerPrefs.SetInt("BuildingLv5", 10); PlayerPrefs.SetInt("BuildingLv6", 9); }))
 		{
-			Assert.Equal("Lv.9 Farm", Get<BuildingState>("Building0")._labelBuildingName.text);
+			Assert.Equal("Lv.9 Farm", Game.Get<BuildingState>("Building0")._labelBuildingName.text);
 			Assert.False(Clickable("Building1"));
 			Assert.True(Clickable("Building6"));
 			Assert.True(GameObject.Find("BuildingObj_6").activeSelf);
@@ -74,8 +69,8 @@ public class FieldTests
 	{
 		using(Game _game = new Game().ToMain())
 		{
-			Assert.Equal(0, Get<ConquestState>("Conquest1")._conquestLv);
-			Assert.Equal(-1, Get<ConquestState>("Conquest2")._conquestLv);
+			Assert.Equal(0, Game.Get<ConquestState>("Conquest1")._conquestLv);
+			Assert.Equal(-1, Game.Get<ConquestState>("Conquest2")._conquestLv);
 			_game.Run("click Conquest2");
 			Assert.Equal("-1", _game.Pref("ConquestLv2"));
 			Assert.Equal("1", _game.Pref("MyRuby"));
@@ -110,8 +105,8 @@ public class FieldTests
 	{
 		using(Game _game = new Game().ToMain())
 		{
-			Assert.Equal("Armor", Get<ItemState>("ItemSlot_3")._labelItemName.text);
-			Assert.Equal("Armor of Thunder", Get<RareItemState>("RareItemSlot_23")._labelItemName.text);
+			Assert.Equal("Armor", Game.Get<ItemState>("ItemSlot_3")._labelItemName.text);
+			Assert.Equal("Armor of Thunder", Game.Get<RareItemState>("RareItemSlot_23")._labelItemName.text);
 			for(int i = 0; i < 3; i++) _game.Run("send ItemSlot_3 ItemAdd");
 			Assert.Equal("3", _game.Pref("Item_3"));
 			Assert.Equal("3", GameObject.Find("ItemSlotMain_3").GetComponent<ObjectLink>()._object[0].GetComponent<UILabel>().text);
@@ -145,7 +140,7 @@ public class FieldTests
 			_game.Launch();
 			_game.Run("wait 4");
 			Assert.Equal(6, BuffMgr._buffMgr._buffCountGroup[3]);
-			Assert.False(Get<RareItemState>("RareItemSlot_3")._bnMakeItem.activeSelf);
+			Assert.False(Game.Get<RareItemState>("RareItemSlot_3")._bnMakeItem.activeSelf);
 		}
 	}
 
@@ -173,7 +168,7 @@ public class FieldTests
 			Assert.False(_chest._chestObj.activeSelf);
 			Assert.False(Clickable("Icon_Chest"));
 			Assert.Equal(_chest._totalTime, _chest._currentTime, 0.3f);
-			Assert.True(Get<UISprite>("Sprite_CooltimeCover").fillAmount > 0.99f);
+			Assert.True(Game.Get<UISprite>("Sprite_CooltimeCover").fillAmount > 0.99f);
 		}
 	}
 

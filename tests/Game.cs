@@ -36,6 +36,21 @@ public sealed class Game : IDisposable
 		return Run("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
+	/// <summary>A first launch into Main, then the given saved values (int or string), then a launch on that save.</summary>
+	public static Game Seeded(params object[] keyValues)
+	{
+		return new Game().ToMain().Relaunch(() => Save(keyValues));
+	}
+
+	public static void Save(params object[] keyValues)
+	{
+		for(int i = 0; i < keyValues.Length; i += 2)
+		{
+			if(keyValues[i + 1] is int) PlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
+			else PlayerPrefs.SetString((string)keyValues[i], (string)keyValues[i + 1]);
+		}
+	}
+
 	public Game Run(params string[] lines)
 	{
 		foreach(string _line in lines) GameHost.Execute(_line);
@@ -46,6 +61,11 @@ public sealed class Game : IDisposable
 	{
 		Run("show " + name);
 		return GameHost._output.Last();
+	}
+
+	public static T Get<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
 	}
 
 	public string Text(string name)

@@ -5,11 +5,6 @@ using Xunit;
 /// <summary>Jobs 24 to 27: back key, cheats, sounds, scene helpers.</summary>
 public class HelperTests
 {
-	static T Get<T>(string name) where T : Component
-	{
-		return GameObject.Find(name).GetComponent<T>();
-	}
-
 	static GameObject With<T>() where T : Component
 	{
 		return Engine.AllObjects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponent<T>() != null);
@@ -50,22 +45,22 @@ public class HelperTests
 			_game.Run("send CheatMgr CheatAddGold", "send CheatMgr CheatAddRuby", "send CheatMgr CheatMaxUserLevel", "send ItemMgr CheatBuyItem 3", "send ItemMgr CheatBuyItem 3");
 			Assert.Equal(_goldB + 1, SystemMgr._systemMgr._myGoldB);
 			Assert.Equal(_ruby + 30, SystemMgr._systemMgr._myRuby);
-			Assert.Equal("2/3", Get<RareItemState>("RareItemSlot_3")._labelQuestItemInfo.text);
-			Assert.Equal("2/5", Get<RareItemState>("RareItemSlot_13")._labelQuestItemInfo.text);
+			Assert.Equal("2/3", Game.Get<RareItemState>("RareItemSlot_3")._labelQuestItemInfo.text);
+			Assert.Equal("2/5", Game.Get<RareItemState>("RareItemSlot_13")._labelQuestItemInfo.text);
 
 			_game.Launch();
 			_game.Run("wait 3");
 			Assert.Equal("Lv.3,000", _game.Text("Label_MyLevel"));
 			Assert.Equal(_goldB + 1, SystemMgr._systemMgr._myGoldB);
 			Assert.Equal(_ruby + 30, SystemMgr._systemMgr._myRuby);
-			Assert.Equal(2, Get<ItemState>("ItemSlot_3")._itemCount);
+			Assert.Equal(2, Game.Get<ItemState>("ItemSlot_3")._itemCount);
 
 			_game.Run("send CheatMgr CheatMaxLevel");
 			_game.Launch();
 			_game.Run("wait 3");
 			Assert.Equal("Lv.699", _game.Text("Label_MyLevel"));
 			Assert.Equal(1, SystemMgr._systemMgr._myRuby);
-			Assert.Equal(99999998, Get<BuildingState>("Building6")._buildingLv);
+			Assert.Equal(99999998, Game.Get<BuildingState>("Building6")._buildingLv);
 			Assert.True(GameObject.Find("BuildingObj_6").activeSelf);
 		}
 	}
@@ -76,29 +71,29 @@ public class HelperTests
 		using(Game _game = new Game())
 		{
 			_game.Run("wait 3");
-			AudioSource _bgm = Get<AudioSource>("BGM");
+			AudioSource _bgm = Game.Get<AudioSource>("BGM");
 			Assert.True(_bgm.isPlaying && _bgm.loop);
 			Assert.Equal("Sound_0", _bgm.clip.name);
 			_game.ToMain();
-			_bgm = Get<AudioSource>("BGM");
+			_bgm = Game.Get<AudioSource>("BGM");
 			Assert.Single(Engine.AllObjects, o => o.name == "BGM");
 			Assert.True(_bgm.isPlaying && _bgm.loop);
 			Assert.Equal("Sound_1", _bgm.clip.name);
 
 			_game.Run("send CheatMgr CheatAddGold", "click Bn_HeroStr");
-			AudioSource _levelup = Get<AudioSource>("Sound_Levelup(Clone)");
+			AudioSource _levelup = Game.Get<AudioSource>("Sound_Levelup(Clone)");
 			Assert.True(_levelup.isPlaying);
 			Assert.Equal("Sound_2", _levelup.clip.name);
 			_game.Run("click Bn_MiniGameStart", "trigger MiniGame_AttackZone Field");
-			Assert.Equal("Sound_0", Get<AudioSource>("Sound_Attack(Clone)").clip.name);
+			Assert.Equal("Sound_0", Game.Get<AudioSource>("Sound_Attack(Clone)").clip.name);
 			_game.Run("trigger MiniGame_Hero Field", "wait 1.2");
-			Assert.True(Get<AudioSource>("Sound_Clear(Clone)").isPlaying);
+			Assert.True(Game.Get<AudioSource>("Sound_Clear(Clone)").isPlaying);
 			_game.Run("wait 2");
 			Assert.DoesNotContain(Engine.AllObjects, o => o.name.StartsWith("Sound_") && o.name.EndsWith("(Clone)"));
 
 			_game.Run("click Bn_ShopOpen", "click Bn_ShopClose", "click Bn_ShopOpen");
-			Assert.Equal(2, Get<AudioSource>("Bn_ShopOpen").playCount);
-			AudioSource _loop = Get<AudioSource>("Sound_Loop");
+			Assert.Equal(2, Game.Get<AudioSource>("Bn_ShopOpen").playCount);
+			AudioSource _loop = Game.Get<AudioSource>("Sound_Loop");
 			int _played = _loop.playCount;
 			_game.Run("wait 9.1");
 			Assert.InRange(_loop.playCount - _played, 3, 4);
@@ -111,7 +106,7 @@ public class HelperTests
 		using(Game _game = new Game())
 		{
 			_game.ToMain();
-			Assert.Equal(0.5625f, Get<Camera>("Main Camera").aspect);
+			Assert.Equal(0.5625f, Game.Get<Camera>("Main Camera").aspect);
 			Assert.True(GameObject.Find("SoundDataAssetLink").activeSelf);
 
 			Transform _camera = GameObject.Find("Main Camera").transform;
@@ -131,7 +126,7 @@ public class HelperTests
 
 			Transform _cloud = GameObject.Find("Cloud_0").transform;
 			Transform _villager = GameObject.Find("Villager_0").transform;
-			Animator _guard = Get<Animator>("Guard_0");
+			Animator _guard = Game.Get<Animator>("Guard_0");
 			float _minX = 0, _maxX = 0, _villagerX = 0, _villagerZ = 0;
 			bool _attacked = false, _walked = false;
 			for(int i = 0; i < 300; i++)
@@ -162,7 +157,7 @@ public class HelperTests
 			Assert.True(_hero.GetComponent<HeroMove>()._fxHit.activeSelf);
 
 			_game.Run("send RandomItemCall AppearChestA", "tap Chest");
-			Assert.Equal("open", Get<Animation>("Chest").playing);
+			Assert.Equal("open", Game.Get<Animation>("Chest").playing);
 			_game.Run("click Bn_RebirthInfo");
 			Assert.Equal("Gold +10%", _game.Text("Label_NextRebirthInfo"));
 

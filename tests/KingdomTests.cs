@@ -8,23 +8,9 @@ public class KingdomTests
 	/// <summary>Fields 12 to 79 of a packed kingdom (buildings, items, rare items, achievements).</summary>
 	static readonly string _packedRest = string.Concat(Enumerable.Repeat("0$", 68));
 
-	/// <summary>A game in Main whose save holds the given values (int or string), set before a second launch.</summary>
-	static Game Seeded(params object[] keyValues)
-	{
-		Game _game = new Game().ToMain();
-		Relaunch(_game, keyValues);
-		return _game;
-	}
-
 	static void Relaunch(Game game, params object[] keyValues)
 	{
-		game.Relaunch(() => {
-			for(int i = 0; i < keyValues.Length; i += 2)
-			{
-				if(keyValues[i + 1] is int) PlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
-				else PlayerPrefs.SetString((string)keyValues[i], (string)keyValues[i + 1]);
-			}
-		});
+		game.Relaunch(() => Game.Save(keyValues));
 		Assert.Equal("Main", Engine.ActiveScene);
 	}
 
@@ -66,7 +52,7 @@ public class KingdomTests
 	[Fact]
 	public void MiniGameCountsKillsAndPaysKillsTimesLevelOnTheHerosDeath()
 	{
-		using(Game _game = Seeded("MyLevel", "1000"))
+		using(Game _game = Game.Seeded("MyLevel", "1000"))
 		{
 			_game.Run("click Bn_MiniGameStart");
 			Assert.Contains("inactive", _game.Show("Bn_MiniGameStart"));
@@ -96,7 +82,7 @@ public class KingdomTests
 	[Fact]
 	public void MiniGameKeepsABetterHighScorePaysNothingForNoKillsAndSpeedsUpAfterTwenty()
 	{
-		using(Game _game = Seeded("MiniGame_0", 5))
+		using(Game _game = Game.Seeded("MiniGame_0", 5))
 		{
 			_game.Run("click Bn_MiniGameStart", "wait 2");
 			_game.Run("trigger MiniGame_AttackZone MiniGame_Monster(Clone)", "trigger MiniGame_AttackZone MiniGame_Monster(Clone)");
@@ -123,7 +109,7 @@ public class KingdomTests
 	[Fact]
 	public void KingdomPanelShowsEachKingdomAndAMovePacksSwitchesAndUnpacks()
 	{
-		using(Game _game = Seeded("MyLevel", "5000", "Item_1", 4))
+		using(Game _game = Game.Seeded("MyLevel", "5000", "Item_1", 4))
 		{
 			_game.Run("click Bn_Kingdom");
 			Assert.StartsWith("5000\n", Stat(0)._labelStat.text);
@@ -162,7 +148,7 @@ public class KingdomTests
 	[Fact]
 	public void LockedKingdomsOpenOnlyAtThePreviousKingdomsLevel()
 	{
-		using(Game _game = Seeded("MyLevel", "4999"))
+		using(Game _game = Game.Seeded("MyLevel", "4999"))
 		{
 			_game.Run("click Bn_Kingdom");
 			Assert.False(Stat(1)._bnMove.activeSelf);
@@ -186,7 +172,7 @@ public class KingdomTests
 	[Fact]
 	public void RebirthFromTheRequiredLevelResetsProgressAndKeepsItems()
 	{
-		using(Game _game = Seeded("MyLevel", "200", "HeroCount", 5, "Item_1", 4, "RareItemGet_3", 2))
+		using(Game _game = Game.Seeded("MyLevel", "200", "HeroCount", 5, "Item_1", 4, "RareItemGet_3", 2))
 		{
 			_game.Run("click Bn_RebirthCheck");
 			Assert.Contains("clickable=True", _game.Show("Bn_Rebirth"));
@@ -210,7 +196,7 @@ public class KingdomTests
 	[Fact]
 	public void RebirthNeedsItsLevelKeepsLockedConquestsAndEndsPastTwenty()
 	{
-		using(Game _game = Seeded("MyLevel", "1099", "RebirthLv", 3))
+		using(Game _game = Game.Seeded("MyLevel", "1099", "RebirthLv", 3))
 		{
 			_game.Run("click Bn_RebirthCheck");
 			Assert.Contains("clickable=False", _game.Show("Bn_Rebirth"));
