@@ -325,14 +325,11 @@ public static class MainScene
 			r._iconFever = _ready;
 			r._labelLeftTime = _left;
 		});
-
-		GameObject _button = Make.Button("Bn_Cooltime").gameObject;
-		_button.GetComponent<BoxCollider>().enabled = false;
-		Make.Obj("CooltimeButton").Add<CooltimeButton>(c => {
-			c._buttonObj = _button;
-			c._coverSprite = Make.Sprite("Sprite_CooltimeCover", _button);
-			c._feverSprite = Make.Sprite("Sprite_CooltimeReady", _button, false);
-			c._skillDuringTimeLabel = Make.Label("Label_CooltimeLeft", _button);
+		_icon.gameObject.Add<CooltimeButton>(c => {
+			c._buttonObj = _icon.gameObject;
+			c._coverSprite = _black;
+			c._feverSprite = _ready;
+			c._skillDuringTimeLabel = _left;
 		});
 	}
 

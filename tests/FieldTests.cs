@@ -151,12 +151,10 @@ public class FieldTests
 		{
 			RandomItemCall _chest = RandomItemCall._randomItemCall;
 			Assert.False(Clickable("Icon_Chest"));
-			Assert.False(Clickable("Bn_Cooltime"));
-			Assert.Equal(((int)_chest._currentTime).ToString(), _game.Text("Label_CooltimeLeft"));
+			Assert.Equal(((int)_chest._currentTime).ToString(), _game.Text("Label_ChestLeftTime"));
 			_game.Run("wait " + (_chest._currentTime + 0.1f));
 			Assert.True(Clickable("Icon_Chest"));
-			Assert.True(Clickable("Bn_Cooltime"));
-			Assert.True(GameObject.Find("Sprite_CooltimeReady").activeSelf);
+			Assert.True(GameObject.Find("Icon_ChestReady").activeSelf);
 			SystemDataMgr._systemDataMgr._randomItemValueChest = 1;
 			_game.Run("click Icon_Chest");
 			Assert.False(_chest._iconChest.gameObject.activeSelf);
@@ -168,7 +166,8 @@ public class FieldTests
 			Assert.False(_chest._chestObj.activeSelf);
 			Assert.False(Clickable("Icon_Chest"));
 			Assert.Equal(_chest._totalTime, _chest._currentTime, 0.3f);
-			Assert.True(Game.Get<UISprite>("Sprite_CooltimeCover").fillAmount > 0.99f);
+			Assert.False(Engine.FindAny("Icon_ChestReady").activeSelf);
+			Assert.True(Game.Get<UISprite>("Icon_ChestBlack").fillAmount > 0.99f);
 		}
 	}
 
