@@ -32,6 +32,7 @@ public static class GameHost
 			_server.Start();
 			Environment.SetEnvironmentVariable("GAME_SERVER", _server.Url);
 		}
+		if(_server != null) _server.UsedCodesFile = Path.Combine(saveFolder, "UsedCoupons.txt");
 		Engine.Reset(saveFolder);
 		Application.version = "1.0";
 		Application.dataPath = AppContext.BaseDirectory;

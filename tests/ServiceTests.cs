@@ -201,6 +201,11 @@ public class ServiceTests
 			_game.Run("click Bn_Ranking");
 			Assert.Equal(42, GameCenterManager.ReportedScores["WORKHEROHIGHLEVEL"]);
 			Assert.Equal(1, GameCenterManager.LeaderboardsShown);
+			Assert.Contains("Leaderboard 42: Score: 42\nRank:1", IOSNativePopUpManager.Messages);
+
+			_game.Launch("English", "iOS");
+			_game.Run("wait 3");
+			Assert.Contains("Leaderboard WORKHEROHIGHLEVEL: Score: 42\nRank:1", IOSNativePopUpManager.Messages);
 		}
 	}
 }

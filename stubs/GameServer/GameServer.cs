@@ -1,8 +1,8 @@
 // Stand-in for the game's web server: a small HTTP server on 127.0.0.1 that serves the files of its
 // folder (state-data version, state data, mailbox) under the URL's path and answers WebDataMgr's
-// coupon request (GET /coupon/couponupload.php?code=CODE&hash=HASH).
+// coupon request (GET /coupon/couponupload.php?code=CODE&hash=HASH). The used codes are kept, one a
+// line, in UsedCodesFile, which the host points into the save folder.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -18,11 +18,12 @@ namespace GameServerStandIn
 		public const string FailWord = "Fail";
 
 		readonly string _folder;
-		readonly HashSet<string> _usedCodes = new HashSet<string>();
+		readonly object _lock = new object();
 		HttpListener _listener;
 		Thread _thread;
 
 		public string Url { get; private set; }
+		public string UsedCodesFile { get; set; }
 
 		public GameServer(string folder)
 		{
@@ -99,9 +100,13 @@ namespace GameServerStandIn
 			{
 				string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 				if (parts.Length != 2 || parts[0].StartsWith("#") || parts[0] != code) continue;
-				lock (_usedCodes)
+				lock (_lock)
 				{
-					return _usedCodes.Add(code) ? "C" + parts[1] : FailWord;
+					string used = UsedCodesFile;
+					if (File.Exists(used) && Array.IndexOf(File.ReadAllLines(used), code) >= 0) return FailWord;
+					Directory.CreateDirectory(Path.GetDirectoryName(used));
+					File.AppendAllLines(used, new[] { code });
+					return "C" + parts[1];
 				}
 			}
 			return FailWord;

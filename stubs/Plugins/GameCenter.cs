@@ -1,6 +1,8 @@
-// Stand-in for the iOS native plug-in (GameCenterManager, GK_* results, SA.Common.Models.Result, ISN_Logger, IOSNativePopUpManager, IOSNativeUtility): sign-in succeeds; what they are handed is kept and logged.
+// Stand-in for the iOS native plug-in (GameCenterManager, GK_* results, SA.Common.Models.Result, ISN_Logger, IOSNativePopUpManager, IOSNativeUtility): sign-in succeeds; what they are handed is kept and logged. Reported scores are kept in the save folder across launches.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using SA.Common.Models;
 using UnityEngine;
 
@@ -104,6 +106,9 @@ public static class GameCenterManager
 	public static readonly Dictionary<string, long> ReportedScores = new Dictionary<string, long>();
 	public static readonly GK_Player Player = new GK_Player();
 	public static int LeaderboardsShown;
+	static bool _scoresLoaded;
+
+	static string ScoreFile { get { return Path.Combine(Application.persistentDataPath, "GameCenterScores.txt"); } }
 
 	static GameCenterManager()
 	{
@@ -113,6 +118,7 @@ public static class GameCenterManager
 			OnScoreSubmitted = OnLeadrboardInfoLoaded = null;
 			OnPlayerSignatureRetrieveResult = null;
 			ReportedScores.Clear();
+			_scoresLoaded = false;
 			LeaderboardsShown = 0;
 		};
 	}
@@ -129,19 +135,41 @@ public static class GameCenterManager
 		Debug.Log("GameCenter: showing leaderboards");
 	}
 
+	/// <summary>Keeps the score as the player's entry on the board and answers with that entry.</summary>
 	public static void ReportScore(long score, string leaderboardId, long context = 0)
 	{
+		LoadScores();
 		ReportedScores[leaderboardId] = score;
+		File.WriteAllLines(ScoreFile, ReportedScores.Select(pair => pair.Key + " " + pair.Value));
 		Debug.Log("GameCenter: score " + score + " reported to " + leaderboardId);
+		if(OnScoreSubmitted != null) OnScoreSubmitted(Entry(leaderboardId));
 	}
 
 	/// <summary>Answers with the score last reported to the board (0 if none).</summary>
 	public static void LoadLeaderboardInfo(string leaderboardId)
 	{
+		if(OnLeadrboardInfoLoaded != null) OnLeadrboardInfoLoaded(Entry(leaderboardId));
+	}
+
+	static GK_LeaderboardResult Entry(string leaderboardId)
+	{
+		LoadScores();
 		long _score;
 		ReportedScores.TryGetValue(leaderboardId, out _score);
-		GK_Score _entry = new GK_Score { LongScore = _score, LeaderboardId = leaderboardId };
-		if(OnLeadrboardInfoLoaded != null) OnLeadrboardInfoLoaded(new GK_LeaderboardResult(new GK_Leaderboard(_entry)));
+		return new GK_LeaderboardResult(new GK_Leaderboard(new GK_Score { LongScore = _score, LeaderboardId = leaderboardId }));
+	}
+
+	static void LoadScores()
+	{
+		if(_scoresLoaded) return;
+		_scoresLoaded = true;
+		Directory.CreateDirectory(Application.persistentDataPath);
+		if(!File.Exists(ScoreFile)) return;
+		foreach(string _line in File.ReadAllLines(ScoreFile))
+		{
+			string[] _parts = _line.Split(' ');
+			ReportedScores[_parts[0]] = long.Parse(_parts[1]);
+		}
 	}
 }
 
