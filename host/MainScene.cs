@@ -409,10 +409,11 @@ public static class MainScene
 		_hero.Add<TriggerSendMessage>(t => { t._messageTarget = _mgr; t._message = "HeroDeath"; });
 		GameObject _zone = Make.Obj("MiniGame_AttackZone", _hero);
 		_zone.Add<BoxCollider>();
-		_zone.Add<TriggerSendMessage>(t => { t._messageTarget = _mgr; t._message = "MonsterDeath"; });
+		_zone.Add<TriggerSendMessage>(t => { t._messageTarget = _mgr; t._message = "MonsterDeath"; t._isDestroy = true; t._delayDestroyTime = 0.2f; });
 		GameObject _monster = Make.Obj("MiniGame_Monster", Make.Obj("MiniGame_MonsterGroup"), false);
 		_monster.tag = "Monster";
 		_monster.Add<BoxCollider>();
+		_monster.Add<MiniGameMonsterMove>(m => m._speed = 250);
 		GameObject _reward = Make.Label("MiniGame_Reward").gameObject;
 		GameObject _fxGroup = Make.Obj("MiniGame_FxGroup");
 		_mgr.Add<MiniGame>(m => {
