@@ -63,6 +63,11 @@ public static class GameHost
 			Engine.PressKey(Enum.Parse<KeyCode>(_words[1], true));
 			Engine.Step();
 		}
+		else if(_words[0] == "drag")
+		{
+			int _frames = Engine.Drag(new Vector2(float.Parse(_words[1], CultureInfo.InvariantCulture), float.Parse(_words[2], CultureInfo.InvariantCulture)));
+			for(int i = 0; i < _frames; i++) Engine.Step();
+		}
 		else if(_words[0] == "focus")
 		{
 			Engine.SetFocus(_words[1] == "on");
@@ -99,7 +104,7 @@ public static class GameHost
 			return;
 		case "click":
 			Collider _collider = _obj.GetComponent<Collider>();
-			if(_collider != null && !_collider.enabled) Write(_obj.name + " is not clickable");
+			if(_collider == null || !_collider.enabled) Write(_obj.name + " is not clickable");
 			else _obj.SendMessage("OnClick");
 			break;
 		case "tap":
@@ -170,6 +175,10 @@ public static class GameHost
 		if(_collider != null) _text += " clickable=" + _collider.enabled;
 		Animator _animator = obj.GetComponent<Animator>();
 		if(_animator != null) _text += " playing=" + _animator.playing;
+		Animation _animation = obj.GetComponent<Animation>();
+		if(_animation != null) _text += " playing=" + _animation.playing;
+		Camera _camera = obj.GetComponent<Camera>();
+		if(_camera != null) _text += " fieldOfView=" + _camera.fieldOfView.ToString(CultureInfo.InvariantCulture);
 		return _text + " at " + obj.transform.localPosition;
 	}
 }

@@ -33,8 +33,7 @@ public static class MainScene
 		MiniGame();
 		Kingdoms();
 		Rebirth();
-		Mail();
-		Options();
+		Options(Mail());
 		Helpers();
 	}
 
@@ -73,7 +72,7 @@ public static class MainScene
 		_root.Add<Camera_Resolution>();
 		GameObject _camera = Make.Obj("Main Camera", _root);
 		_camera.tag = "MainCamera";
-		_camera.Add<Camera>();
+		_camera.Add<Camera>(c => c.fieldOfView = 25);
 		_camera.Add<CameraShake>();
 		_camera.Add<TouchCamera>(t => { t._tapFx = Make.Fx("Fx_Tap", Engine.Prefabs); t._bossHitFx = Make.Fx("Fx_BossHit", Engine.Prefabs); });
 		Make.Sprite("Icon_OnDrag");
@@ -98,13 +97,13 @@ public static class MainScene
 		Make.Label("Label_MyLevel");
 		Make.Pop(Make.Label("Label_MyGold").gameObject);
 		Make.Label("Label_MyRuby");
-		Make.Label("Label_LevelupMessage", Make.Pop(Make.Obj("LevelupMessageGroup")));
-		Make.Label("Label_FeverMessage", Make.Obj("FeverMessageGroup"));
-		Make.Label("Label_SkillMessage", Make.Obj("SkillMessageGroup"));
-		Make.Label("Label_DelayTimeGold");
-		Make.Obj("GoldLessMessageGroup");
+		Make.Label("Label_LevelupMessage", Make.Pop(Make.Obj("LevelupMessageGroup"))).transform.parent.localPosition = new Vector3(0, 900, 0);
+		Make.Label("Label_FeverMessage", Make.Obj("FeverMessageGroup")).transform.parent.localPosition = new Vector3(0, 1100, 0);
+		Make.Label("Label_SkillMessage", Make.Obj("SkillMessageGroup")).transform.parent.localPosition = new Vector3(0, 1500, 0);
+		Make.Label("Label_DelayTimeGold").transform.localPosition = new Vector3(0, 1700, 0);
+		Make.Obj("GoldLessMessageGroup").transform.localPosition = new Vector3(0, 1300, 0);
 		Make.Label("Label_AssetAddMessage").gameObject.Add<SpringPosition>(s => s.enabled = false);
-		Make.Label("LabelInfoMessage");
+		Make.Label("LabelInfoMessage").transform.localPosition = new Vector3(0, 2100, 0);
 		Make.Label("Label_DPS").gameObject.Add<UIAnchor>(a => a.enabled = false);
 		Make.Label("Label_DPS_b");
 		Make.Obj("Tutorial_Tap");
@@ -296,7 +295,7 @@ public static class MainScene
 		Make.Obj("ScreenScrollRare");
 		Make.Label("Label_EquipItemInfo");
 		Make.Obj("ItemSlotGroupMain");
-		for(int i = 0; i < 30; i++) Make.Sprite("EquipItem_" + i);
+		for(int i = 0; i < 30; i++) Make.Sprite("EquipItem_" + i).color = new Color(0.5f, 0.5f, 0.5f);
 		Make.Send("Bn_ShowItemGroup", GameObject.Find("ItemMgr"), "ShowItemGroup");
 	}
 
@@ -305,12 +304,15 @@ public static class MainScene
 		GameObject _call = Make.Obj("RandomItemCall");
 		GameObject _group = Make.Obj("RandomItemCallGroup");
 		Make.Sprite("Icon_RandomIconCall", _group);
-		UISprite _itemImg = Make.Sprite("Icon_ItemImg_random");
+		UISprite _itemImg = Make.Sprite("Icon_ItemImg_random", _group);
 		string[] _frames = new string[10];
 		for(int i = 0; i < 10; i++) _frames[i] = "Icon_Item_" + i;
 		_itemImg.gameObject.Add<SpriteLoopAni>(s => { s._targetSprite = _itemImg; s._spriteNameGroup = _frames; s._delayTime = 0.1f; });
-		Make.Label("Label_ItemName_random");
-		Make.Send("Bn_ShowRandomItemUi", _call, "ShowRandomItemGroup");
+		Make.Label("Label_ItemName_random", _group);
+		// The group is shown before the message, so the icon inside it is active when StartAni reaches it.
+		GameObject _show = Make.Button("Bn_ShowRandomItemUi").gameObject;
+		_show.Add<UIButtonActivate>(u => u.target = _group);
+		_show.Add<BN_SendMessage_String>(b => { b._sendMessageTarget = _call; b._message = "ShowRandomItemGroup"; b._value = ""; });
 
 		GameObject _chest = ChestObj("Chest", _call);
 		UISprite _icon = Make.Send("Icon_Chest", _call, "AppearChestA").GetComponent<UISprite>();
@@ -404,32 +406,36 @@ public static class MainScene
 	static void MiniGame()
 	{
 		GameObject _mgr = Make.Obj("MiniGame");
-		GameObject _hero = Make.Model("MiniGame_Hero", null);
+		GameObject _panel = Make.Obj("Panel_MiniGame", null, false);
+		Make.Button("Bn_MiniGameOpen").gameObject.Add<UIButtonActivate>(u => u.target = _panel);
+		GameObject _hero = Make.Model("MiniGame_Hero", _panel);
 		_hero.Add<BoxCollider>();
 		_hero.Add<TriggerSendMessage>(t => { t._messageTarget = _mgr; t._message = "HeroDeath"; });
 		GameObject _zone = Make.Obj("MiniGame_AttackZone", _hero);
 		_zone.Add<BoxCollider>();
 		_zone.Add<TriggerSendMessage>(t => { t._messageTarget = _mgr; t._message = "MonsterDeath"; t._isDestroy = true; t._delayDestroyTime = 0.2f; });
-		GameObject _monster = Make.Obj("MiniGame_Monster", Make.Obj("MiniGame_MonsterGroup"), false);
+		GameObject _monster = Make.Obj("MiniGame_Monster", Make.Obj("MiniGame_MonsterGroup", _panel), false);
 		_monster.tag = "Monster";
 		_monster.Add<BoxCollider>();
 		_monster.Add<MiniGameMonsterMove>(m => m._speed = 250);
-		GameObject _reward = Make.Label("MiniGame_Reward").gameObject;
-		GameObject _fxGroup = Make.Obj("MiniGame_FxGroup");
+		GameObject _reward = Make.Label("MiniGame_Reward", _panel).gameObject;
+		GameObject _fxGroup = Make.Obj("MiniGame_FxGroup", _panel);
+		GameObject _close = Make.Button("Bn_MiniGameClose", _panel).gameObject;
+		_close.Add<UIButtonActivate>(u => { u.target = _panel; u.state = false; });
 		_mgr.Add<MiniGame>(m => {
 			m._heroBox = _hero;
 			m._monsterBox = _monster;
-			m._bnStart = Make.Send("Bn_MiniGameStart", _mgr, "GameStart");
-			m._bnClose = Make.Button("Bn_MiniGameClose").gameObject;
+			m._bnStart = Make.Send("Bn_MiniGameStart", _mgr, "GameStart", "", _panel);
+			m._bnClose = _close;
 			m._rewardGroup = _reward;
 			m._iconGold = Make.Obj("Icon_RewardGold", _reward);
-			m._fxPosition = Make.Obj("MiniGame_FxPosition");
-			m._fxHighScore = Make.Obj("Fx_HighScore", null, false);
+			m._fxPosition = Make.Obj("MiniGame_FxPosition", _panel);
+			m._fxHighScore = Make.Obj("Fx_HighScore", _panel, false);
 			m._fxHitLabel = Make.Fx("Fx_HitLabel", _fxGroup, false);
 			m._fxHeroDeth = Make.Fx("Fx_HeroDeath", _fxGroup, false);
 			m._heroAni = _hero.GetComponent<Animator>();
-			m._labelMonDeathCount = Make.Label("Label_MonDeathCount");
-			m._labelBestScore = Make.Label("Label_BestScore");
+			m._labelMonDeathCount = Make.Label("Label_MonDeathCount", _panel);
+			m._labelBestScore = Make.Label("Label_BestScore", _panel);
 		});
 	}
 
@@ -447,7 +453,7 @@ public static class MainScene
 				k._labelGold = Make.Label("Label_Gold", _stat);
 				k._labelUnlockInfo = Make.Label("Label_UnlockInfo", _stat);
 				k._lockGroup = Make.Obj("LockGroup", _stat);
-				k._bnMove = Make.Button("Bn_Move", _stat).gameObject;
+				k._bnMove = Make.Send("Bn_Move", _mgr, "ShowPopupKingdomMove", _id.ToString(), _stat);
 				k._playingMark = Make.Obj("PlayingMark", _stat, false);
 			});
 		}
@@ -488,13 +494,14 @@ public static class MainScene
 		});
 	}
 
-	static void Mail()
+	/// <summary>The mailbox and the coupon panel, which it returns for the options' coupon button.</summary>
+	static GameObject Mail()
 	{
-		GameObject _slot = Make.Sprite("PostItem", Engine.Prefabs).gameObject;
+		GameObject _slot = Make.Button("PostItem", Engine.Prefabs).gameObject;
 		GameObject[] _rewardIcon = new GameObject[4];
 		for(int i = 0; i < 4; i++) _rewardIcon[i] = Make.Obj("Icon_Reward_" + i, _slot, false);
 		_slot.Add<PostItem>(p => {
-			p._bnGetReward = Make.Button("Bn_GetReward", _slot).gameObject;
+			p._bnGetReward = Make.Sprite("Bn_GetReward", _slot).gameObject;
 			p._labelItemName = Make.Label("Label_ItemName", _slot);
 			p._labelItemInfo = Make.Label("Label_ItemInfo", _slot);
 			p._labelReward = Make.Label("Label_Reward", _slot);
@@ -506,13 +513,14 @@ public static class MainScene
 		Make.Obj("WebDataMgr").Add<WebDataMgr>(w => w._panelLoading = Make.Obj("Panel_Loading", null, false));
 		GameObject _coupon = Make.Obj("EventCouponMgr");
 		_coupon.Add<EventCouponMgr>();
-		GameObject _panel = Make.Obj("Panel_EnterCoupon");
+		GameObject _panel = Make.Obj("Panel_EnterCoupon", null, false);
 		Make.Label("Label_Input_Coupon", _panel);
 		Make.Send("Bn_EnterCoupon", _coupon, "EnterCoupon", "", _panel);
 		_panel.Add<ObjectLink>(o => o._object = new[] { Make.Obj("Message_CouponOk", _panel, false), Make.Obj("Message_CouponFail", _panel, false) });
+		return _panel;
 	}
 
-	static void Options()
+	static void Options(GameObject couponPanel)
 	{
 		GameObject _option = Make.Obj("OptionMgr");
 		Make.Label("Label_BuildVersions");
@@ -522,8 +530,9 @@ public static class MainScene
 		Make.Send("Bn_DataSave", _option, "GoGameDataSave");
 		_option.Add<OptionMgr>(o => {
 			o._labelCsCode = Make.Label("Label_CsCode");
-			o._bnPurchaseRestore = Make.Button("Bn_PurchaseRestore").gameObject;
+			o._bnPurchaseRestore = Make.Sprite("Bn_PurchaseRestore").gameObject;
 			o._bnCouponEnter = Make.Button("Bn_CouponEnter", null, false).gameObject;
+			o._bnCouponEnter.Add<UIButtonActivate>(u => u.target = couponPanel);
 		});
 
 		GameObject _sound = Make.Obj("SoundMgr");

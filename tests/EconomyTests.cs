@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -40,22 +39,25 @@ public class EconomyTests
 			_game.Run("tap Field");
 			Assert.InRange(Gold - _gold, 0, 1);
 			Assert.Null(GameObject.Find("Fx_Tap(Clone)"));
-			_game.Run("click Bn_TurnTap");
+			Transform _camera = Camera.main.transform;
+			_game.Run("drag 100 0");
+			Assert.Equal(-2.7f, _camera.localPosition.x, 3);
+			_game.Run("click Bn_ShopOpen", "drag 100 0");
+			Assert.Equal(-2.7f, _camera.localPosition.x, 3);
+			_game.Run("click Bn_ShopClose", "drag 0 -100");
+			Assert.Equal(-2.7f, _camera.localPosition.x, 3);
+			Assert.Equal(2.7f, _camera.localPosition.y, 3);
+			_game.Run("click Bn_TurnTap", "drag 100 0");
 			Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 0.7f), GameObject.Find("Icon_OnDrag").GetComponent<UISprite>().color);
+			Assert.Equal(-2.7f, _camera.localPosition.x, 3);
 
+			Assert.Contains("fieldOfView=25", _game.Show("Main Camera"));
 			_game.Run("click Bn_ZoomIn");
 			Assert.Equal(20f, Camera.main.fieldOfView);
 			_game.Run("click Bn_ZoomIn", "click Bn_ZoomIn");
 			Assert.Equal(15f, Camera.main.fieldOfView);
 			_game.Run("click Bn_ZoomOut", "click Bn_ZoomOut", "click Bn_ZoomOut", "click Bn_ZoomOut");
 			Assert.Equal(30f, Camera.main.fieldOfView);
-
-			TouchCamera _camera = Camera.main.GetComponent<TouchCamera>();
-			FieldInfo _uiLock = typeof(TouchCamera).GetField("_onWorkingUi", BindingFlags.Instance | BindingFlags.NonPublic);
-			_game.Run("click Bn_ShopOpen");
-			Assert.True((bool)_uiLock.GetValue(_camera));
-			_game.Run("click Bn_ShopClose");
-			Assert.False((bool)_uiLock.GetValue(_camera));
 		}
 	}
 

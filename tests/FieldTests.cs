@@ -159,6 +159,7 @@ public class FieldTests
 			_game.Run("click Icon_Chest");
 			Assert.False(_chest._iconChest.gameObject.activeSelf);
 			_game.Run("tap Chest", "wait 0.6", "tap Chest");
+			Assert.Contains("RandomItemCallGroup: active", _game.Show("RandomItemCallGroup"));
 			Assert.Equal("1", _game.Pref("GetItemTotalCount"));
 			Assert.Equal(1, Enumerable.Range(0, 10).Sum(i => PlayerPrefs.GetInt("Item_" + i)));
 			Assert.Equal("1", _game.Pref("AchieveC0"));
@@ -168,6 +169,8 @@ public class FieldTests
 			Assert.Equal(_chest._totalTime, _chest._currentTime, 0.3f);
 			Assert.False(Engine.FindAny("Icon_ChestReady").activeSelf);
 			Assert.True(Game.Get<UISprite>("Icon_ChestBlack").fillAmount > 0.99f);
+			_game.Run("wait 0.2");
+			Assert.Contains("RandomItemCallGroup: inactive", _game.Show("RandomItemCallGroup"));
 		}
 	}
 

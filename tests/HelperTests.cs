@@ -84,7 +84,7 @@ public class HelperTests
 			AudioSource _levelup = Game.Get<AudioSource>("Sound_Levelup(Clone)");
 			Assert.True(_levelup.isPlaying);
 			Assert.Equal("Sound_2", _levelup.clip.name);
-			_game.Run("click Bn_MiniGameStart", "trigger MiniGame_AttackZone Field");
+			_game.Run("click Bn_MiniGameOpen", "click Bn_MiniGameStart", "wait 1.1", "trigger MiniGame_AttackZone MiniGame_Monster(Clone)");
 			Assert.Equal("Sound_0", Game.Get<AudioSource>("Sound_Attack(Clone)").clip.name);
 			_game.Run("trigger MiniGame_Hero Field", "wait 1.2");
 			Assert.True(Game.Get<AudioSource>("Sound_Clear(Clone)").isPlaying);

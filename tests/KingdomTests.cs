@@ -54,7 +54,7 @@ public class KingdomTests
 	{
 		using(Game _game = Game.Seeded("MyLevel", "1000"))
 		{
-			_game.Run("click Bn_MiniGameStart");
+			_game.Run("click Bn_MiniGameOpen", "click Bn_MiniGameStart");
 			Assert.Contains("inactive", _game.Show("Bn_MiniGameStart"));
 			Transform _hero = GameObject.Find("MiniGame_Hero").transform;
 			_game.Run("send MiniGame HeroTurn 0");
@@ -85,6 +85,8 @@ public class KingdomTests
 			Assert.Equal("High Score\n3", _game.Text("Label_BestScore"));
 			Assert.Equal("0", _game.Text("Label_MonDeathCount"));
 			Assert.Contains("MiniGame_Hero: active", _game.Show("MiniGame_Hero"));
+			_game.Run("click Bn_MiniGameClose");
+			Assert.Contains("Panel_MiniGame: inactive", _game.Show("Panel_MiniGame"));
 		}
 	}
 
@@ -93,7 +95,7 @@ public class KingdomTests
 	{
 		using(Game _game = Game.Seeded("MiniGame_0", 5))
 		{
-			_game.Run("click Bn_MiniGameStart", "wait 2");
+			_game.Run("click Bn_MiniGameOpen", "click Bn_MiniGameStart", "wait 2");
 			_game.Run("trigger MiniGame_AttackZone MiniGame_Monster(Clone)", "trigger MiniGame_AttackZone MiniGame_Monster(Clone)");
 			_game.Run("trigger MiniGame_Hero MiniGame_Monster(Clone)", "trigger MiniGame_AttackZone MiniGame_Monster(Clone)", "wait 1.2");
 			Assert.Equal("2", _game.Text("Label_MonDeathCount"));
@@ -128,7 +130,7 @@ public class KingdomTests
 			Assert.False(Stat(2)._bnMove.activeSelf);
 			Assert.Equal("Desert Kingdom Lv.10000 required", Stat(2)._labelUnlockInfo.text);
 
-			_game.Run("send KingdomMgr ShowPopupKingdomMove 1");
+			_game.Run("click KingdomStat_1/Bn_Move");
 			Assert.Equal("Desert Kingdom", _game.Text("Label_MoveKingdomName"));
 			Assert.Contains("sprite=icon_kingdom_m1", _game.Show("Icon_MoveKingdomFlag"));
 			_game.Run("click Bn_MoveKingdom", "wait 1");
@@ -146,7 +148,7 @@ public class KingdomTests
 			Assert.Equal("5000\n0\n1\n1", Stat(0)._labelStat.text);
 			Assert.True(Stat(1)._playingMark.activeSelf);
 
-			_game.Run("send KingdomMgr ShowPopupKingdomMove 0", "click Bn_MoveKingdom", "wait 3");
+			_game.Run("click KingdomStat_0/Bn_Move", "click Bn_MoveKingdom", "wait 3");
 			Assert.Equal("5000", _game.Pref("MyLevel"));
 			Assert.Equal("4", _game.Pref("Item_1"));
 			Assert.Equal("Forest Kingdom", _game.Text("Label_DungeonName"));

@@ -75,7 +75,8 @@ public class ServiceTests
 		{
 			_game.ToMain();
 			long _ruby = SystemMgr._systemMgr._myRuby;
-			_game.Run("click Bn_EnterCoupon");
+			Assert.False(Active("Label_Input_Coupon"));
+			_game.Run("click Bn_CouponEnter", "click Bn_EnterCoupon");
 			Assert.True(_game.Logged("Input friend name"));
 			Assert.False(Active("Message_CouponOk") || Active("Message_CouponFail"));
 
@@ -85,6 +86,11 @@ public class ServiceTests
 			_game.Run("wait 1.1", "click Bn_EnterCoupon");
 			Assert.True(Active("Message_CouponFail"));
 			Assert.False(Active("Message_CouponOk"));
+			Assert.Equal(_ruby + 1000, SystemMgr._systemMgr._myRuby);
+
+			_game.Launch();
+			_game.Run("wait 3", "click Bn_CouponEnter", "type Label_Input_Coupon RUBY_1000", "click Bn_EnterCoupon");
+			Assert.True(Active("Message_CouponFail"));
 			Assert.Equal(_ruby + 1000, SystemMgr._systemMgr._myRuby);
 		}
 	}
@@ -96,7 +102,7 @@ public class ServiceTests
 		{
 			_game.ToMain();
 			long _ruby = SystemMgr._systemMgr._myRuby;
-			_game.Run("type Label_Input_Coupon PACK_A", "click Bn_EnterCoupon", "wait 1.1");
+			_game.Run("click Bn_CouponEnter", "type Label_Input_Coupon PACK_A", "click Bn_EnterCoupon", "wait 1.1");
 			Assert.Equal(_ruby + 100, SystemMgr._systemMgr._myRuby);
 			_game.Run("type Label_Input_Coupon PACK_B", "click Bn_EnterCoupon", "wait 1.1");
 			Assert.Equal(_ruby + 1600, SystemMgr._systemMgr._myRuby);
@@ -106,6 +112,8 @@ public class ServiceTests
 			_game.Run("wait 1.1", "type Label_Input_Coupon PACK-A!", "click Bn_EnterCoupon");
 			Assert.False(Active("Message_CouponFail") || Active("Panel_Loading"));
 			Assert.Equal(_ruby + 1600, SystemMgr._systemMgr._myRuby);
+			_game.Run("type Label_Input_Coupon RUBY_1000", "click Bn_EnterCoupon");
+			Assert.Equal(_ruby + 2600, SystemMgr._systemMgr._myRuby);
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UIAnchor): they hold what the scripts set; nothing is drawn.
+// Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UIAnchor): they hold what the scripts set; nothing is drawn. UIButtonActivate shows or hides its target on a click.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -39,4 +39,15 @@ public class UISprite : UIWidget
 
 public class UIAnchor : MonoBehaviour
 {
+}
+
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick()
+	{
+		if(target != null) target.SetActive(state);
+	}
 }

@@ -21,6 +21,8 @@ namespace UnityEngine
 		static readonly List<AsyncOperation> _pendingOps = new List<AsyncOperation>();
 		internal static readonly HashSet<KeyCode> _keys = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> _keysNext = new HashSet<KeyCode>();
+		static readonly Queue<Touch> _touches = new Queue<Touch>();
+		internal static Touch? _touch;
 		static string _pendingScene;
 		static GameObject _prefabs, _tap, _tapNext;
 		internal static bool _building, _tapping;
@@ -65,6 +67,8 @@ namespace UnityEngine
 			_pendingOps.Clear();
 			_keys.Clear();
 			_keysNext.Clear();
+			_touches.Clear();
+			_touch = null;
 			_pendingScene = null;
 			_prefabs = _tap = _tapNext = null;
 			_building = _tapping = _tapPending = _inStep = false;
@@ -97,6 +101,7 @@ namespace UnityEngine
 				_tapNext = null;
 				_keys.UnionWith(_keysNext);
 				_keysNext.Clear();
+				_touch = _touches.Count > 0 ? _touches.Dequeue() : (Touch?)null;
 
 				RunStarts();
 				foreach(Behaviour b in _updated.ToArray()) if(b._live && b._started) Dispatch(b, b._hooks.FixedUpdate);
@@ -122,6 +127,7 @@ namespace UnityEngine
 				_tapping = false;
 				_tap = null;
 				_keys.Clear();
+				_touch = null;
 			}
 		}
 
@@ -139,6 +145,20 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { _keysNext.Add(key); }
 
+		/// <summary>One finger from the screen's middle: Began, ten Moved frames that add up to delta, Ended, one a frame. Returns the frame count.</summary>
+		public static int Drag(Vector2 delta)
+		{
+			Vector2 _position = new Vector2(540, 1080), _step = delta * 0.1f;
+			_touches.Enqueue(new Touch { phase = TouchPhase.Began, position = _position });
+			for(int i = 0; i < 10; i++)
+			{
+				_position += _step;
+				_touches.Enqueue(new Touch { phase = TouchPhase.Moved, position = _position, deltaPosition = _step });
+			}
+			_touches.Enqueue(new Touch { phase = TouchPhase.Ended, position = _position });
+			return _touches.Count;
+		}
+
 		public static void SetFocus(bool focus)
 		{
 			foreach(GameObject o in _objects.ToArray())
@@ -151,7 +171,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static GameObject FindAny(string name) { return _objects.FirstOrDefault(o => !o._destroyed && o._name == name); }
+		public static GameObject FindAny(string name) { return _objects.FirstOrDefault(o => !o._destroyed && o.Named(name)); }
 
 		internal static void Log(LogType type, string message)
 		{

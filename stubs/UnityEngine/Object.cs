@@ -129,9 +129,22 @@ namespace UnityEngine
 			Engine.Message(this, methodName, value, true, options == SendMessageOptions.RequireReceiver);
 		}
 
+		/// <summary>The first active object of that name; a name with '/' is a path, PARENT/CHILD.</summary>
 		public static GameObject Find(string name)
 		{
-			return Engine._objects.FirstOrDefault(o => !o._destroyed && o._name == name && o.activeInHierarchy);
+			return Engine._objects.FirstOrDefault(o => !o._destroyed && o.Named(name) && o.activeInHierarchy);
+		}
+
+		internal bool Named(string path)
+		{
+			if(path.IndexOf('/') < 0) return _name == path;
+			Transform t = _transform;
+			foreach(string part in path.Split('/').Reverse())
+			{
+				if(t == null || t._go._name != part) return false;
+				t = t._parent;
+			}
+			return true;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{

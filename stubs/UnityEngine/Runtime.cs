@@ -81,12 +81,12 @@ namespace UnityEngine
 		public Vector2 position, deltaPosition;
 	}
 
-	/// <summary>A press comes from Engine.Tap / Engine.PressKey and lasts one frame; there are no touches.</summary>
+	/// <summary>A press comes from Engine.Tap / Engine.PressKey and lasts one frame; a finger's touch comes from Engine.Drag, a phase a frame.</summary>
 	public static class Input
 	{
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int index) { return default(Touch); }
+		public static int touchCount { get { return Engine._touch.HasValue ? 1 : 0; } }
+		public static Touch GetTouch(int index) { return Engine._touch.Value; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Engine._tapping; }
 		public static bool GetKeyDown(KeyCode key) { return Engine._keys.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return Engine._keys.Contains(key); }
