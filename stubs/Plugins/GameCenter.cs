@@ -140,6 +140,7 @@ public static class GameCenterManager
 	{
 		LoadScores();
 		ReportedScores[leaderboardId] = score;
+		Directory.CreateDirectory(Application.persistentDataPath);
 		File.WriteAllLines(ScoreFile, ReportedScores.Select(pair => pair.Key + " " + pair.Value));
 		Debug.Log("GameCenter: score " + score + " reported to " + leaderboardId);
 		if(OnScoreSubmitted != null) OnScoreSubmitted(Entry(leaderboardId));
@@ -163,7 +164,6 @@ public static class GameCenterManager
 	{
 		if(_scoresLoaded) return;
 		_scoresLoaded = true;
-		Directory.CreateDirectory(Application.persistentDataPath);
 		if(!File.Exists(ScoreFile)) return;
 		foreach(string _line in File.ReadAllLines(ScoreFile))
 		{
