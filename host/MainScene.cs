@@ -453,7 +453,7 @@ public static class MainScene
 				k._labelGold = Make.Label("Label_Gold", _stat);
 				k._labelUnlockInfo = Make.Label("Label_UnlockInfo", _stat);
 				k._lockGroup = Make.Obj("LockGroup", _stat);
-				k._bnMove = Make.Send("Bn_Move", _mgr, "ShowPopupKingdomMove", _id.ToString(), _stat);
+				k._bnMove = Make.Send("Bn_Move", _mgr, "ShowPopupKingdomMove", _id.ToString(), _stat, false);
 				k._playingMark = Make.Obj("PlayingMark", _stat, false);
 			});
 		}
@@ -517,6 +517,7 @@ public static class MainScene
 		Make.Label("Label_Input_Coupon", _panel);
 		Make.Send("Bn_EnterCoupon", _coupon, "EnterCoupon", "", _panel);
 		_panel.Add<ObjectLink>(o => o._object = new[] { Make.Obj("Message_CouponOk", _panel, false), Make.Obj("Message_CouponFail", _panel, false) });
+		Make.Button("Bn_CouponClose", _panel).gameObject.Add<UIButtonActivate>(u => { u.target = _panel; u.state = false; });
 		return _panel;
 	}
 

@@ -125,6 +125,7 @@ public class KingdomTests
 			_game.Run("click Bn_Kingdom");
 			Assert.StartsWith("5000\n", Stat(0)._labelStat.text);
 			Assert.True(Stat(0)._playingMark.activeSelf);
+			Assert.False(Stat(0)._bnMove.activeSelf);
 			Assert.True(Stat(1)._bnMove.activeSelf);
 			Assert.True(Stat(2)._lockGroup.activeSelf);
 			Assert.False(Stat(2)._bnMove.activeSelf);
@@ -147,6 +148,7 @@ public class KingdomTests
 			_game.Run("click Bn_Kingdom");
 			Assert.Equal("5000\n0\n1\n1", Stat(0)._labelStat.text);
 			Assert.True(Stat(1)._playingMark.activeSelf);
+			Assert.False(Stat(1)._bnMove.activeSelf);
 
 			_game.Run("click KingdomStat_0/Bn_Move", "click Bn_MoveKingdom", "wait 3");
 			Assert.Equal("5000", _game.Pref("MyLevel"));

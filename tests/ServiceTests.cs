@@ -92,6 +92,8 @@ public class ServiceTests
 			_game.Run("wait 3", "click Bn_CouponEnter", "type Label_Input_Coupon RUBY_1000", "click Bn_EnterCoupon");
 			Assert.True(Active("Message_CouponFail"));
 			Assert.Equal(_ruby + 1000, SystemMgr._systemMgr._myRuby);
+			_game.Run("click Bn_CouponClose");
+			Assert.False(Active("Label_Input_Coupon"));
 		}
 	}
 
@@ -211,9 +213,11 @@ public class ServiceTests
 			Assert.Equal(1, GameCenterManager.LeaderboardsShown);
 			Assert.Contains("Leaderboard 42: Score: 42\nRank:1", IOSNativePopUpManager.Messages);
 
-			_game.Launch("English", "iOS");
-			_game.Run("wait 3");
+			_game.Relaunch(() => PlayerPrefs.SetString("MyLevel", "5"), 3, "English", "iOS");
 			Assert.Contains("Leaderboard WORKHEROHIGHLEVEL: Score: 42\nRank:1", IOSNativePopUpManager.Messages);
+			_game.Run("click Bn_Ranking");
+			Assert.True(_game.Logged("GameCenter: score 5 reported"));
+			Assert.Contains("Leaderboard 42: Score: 42\nRank:1", IOSNativePopUpManager.Messages);
 		}
 	}
 }

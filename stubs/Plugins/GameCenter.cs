@@ -135,18 +135,19 @@ public static class GameCenterManager
 		Debug.Log("GameCenter: showing leaderboards");
 	}
 
-	/// <summary>Keeps the score as the player's entry on the board and answers with that entry.</summary>
+	/// <summary>Keeps the player's best score as the entry on the board and answers with that entry.</summary>
 	public static void ReportScore(long score, string leaderboardId, long context = 0)
 	{
 		LoadScores();
-		ReportedScores[leaderboardId] = score;
+		long _best;
+		if(!ReportedScores.TryGetValue(leaderboardId, out _best) || score > _best) ReportedScores[leaderboardId] = score;
 		Directory.CreateDirectory(Application.persistentDataPath);
 		File.WriteAllLines(ScoreFile, ReportedScores.Select(pair => pair.Key + " " + pair.Value));
 		Debug.Log("GameCenter: score " + score + " reported to " + leaderboardId);
 		if(OnScoreSubmitted != null) OnScoreSubmitted(Entry(leaderboardId));
 	}
 
-	/// <summary>Answers with the score last reported to the board (0 if none).</summary>
+	/// <summary>Answers with the best score reported to the board (0 if none).</summary>
 	public static void LoadLeaderboardInfo(string leaderboardId)
 	{
 		if(OnLeadrboardInfoLoaded != null) OnLeadrboardInfoLoaded(Entry(leaderboardId));
