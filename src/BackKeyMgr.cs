@@ -22,7 +22,8 @@ public class BackKeyMgr : MonoBehaviour
 	
 	void BackKeyChange()
 	{
-		// Pressing back acts as a click on the object whose name was last recorded.
-		GameObject.Find (_connectedBackKey).SendMessage ("OnClick");
+		// Pressing back acts as a click on the object whose name was last recorded, if it is active.
+		GameObject _target = GameObject.Find (_connectedBackKey);
+		if(_target != null) _target.SendMessage ("OnClick");
 	}
 }

@@ -136,8 +136,8 @@ public class KingdomStat : MonoBehaviour {
 		
 		
 		if(_goldB == 0){
-			// "###,###" prints an empty string for zero.
-			_myGoldToText = _goldA.ToString("###,###");
+			// "###,##0" prints 0 for zero.
+			_myGoldToText = _goldA.ToString("###,##0");
 		}else if(_goldB > 0){
 			_myGoldToText = _myGoldToText + _goldB.ToString("###,###")+",";
 			_myGoldToText += _goldA.ToString(_attach);	

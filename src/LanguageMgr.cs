@@ -9,10 +9,14 @@ public class LanguageMgr : MonoBehaviour {
 	void Start () {
 		_uiLabel = this.gameObject.GetComponent<UILabel>();
 		
-		// Subscribes to the static event; labels never unsubscribe.
+		// Subscribes to the static event; OnDestroy unsubscribes.
 		LanguageDataLoad._languageChange += ChangeLanguage;
 		
 		ChangeLanguage();
+	}
+	
+	void OnDestroy(){
+		LanguageDataLoad._languageChange -= ChangeLanguage;
 	}
 	
 	void ChangeLanguage(){

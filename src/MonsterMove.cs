@@ -28,6 +28,7 @@ public class MonsterMove : MonoBehaviour {
 	void OnEnable(){
 		CheckBossMonster();
 		_isMove = true;
+		_i = 0f;
 		
 	}
 	

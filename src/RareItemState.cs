@@ -38,7 +38,7 @@ public class RareItemState : MonoBehaviour
 
         for (int i = 0; i < 10; ++i)
         {
-            _buffCountGroup[i] = float.Parse(_readStringElement[i]);
+            _buffCountGroup[i] = float.Parse(_readStringElement[i], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         _questItemId = int.Parse(_readStringElement[11]);

@@ -41,6 +41,7 @@ public class SpriteLoopAni : MonoBehaviour
     void StartAni()
     {
         _doAni = true;
+        StopAllCoroutines();
         StartCoroutine(LoopAni());
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class SystemDataMgr : MonoBehaviour
 {
@@ -82,14 +83,14 @@ public class SystemDataMgr : MonoBehaviour
         _randomGoldValue = long.Parse(XmlStaticEachDataRead(_systemStateData, "RandomGoldValue", "Data"));
         _helpMaxCount = int.Parse(XmlStaticEachDataRead(_systemStateData, "HelpMaxCount", "Data"));
         _helpCallRate = int.Parse(XmlStaticEachDataRead(_systemStateData, "HelpCallRate", "Data"));
-        _chestTimeValue = float.Parse(XmlStaticEachDataRead(_systemStateData, "ChestTime", "Data"));
-        _bossTimeValue = float.Parse(XmlStaticEachDataRead(_systemStateData, "BossTime", "Data"));
-        _bossTapStr = float.Parse(XmlStaticEachDataRead(_systemStateData, "BossTapStr", "Data"));
-        _feverTimeValue = float.Parse(XmlStaticEachDataRead(_systemStateData, "FeverTime", "Data"));
-        _heroMoveSpeed = float.Parse(XmlStaticEachDataRead(_systemStateData, "HeroMoveSpeed", "Data"));
-        _workerMoveSpeed = float.Parse(XmlStaticEachDataRead(_systemStateData, "WorkerMoveSpeed", "Data"));
-        _heroAttackTime = float.Parse(XmlStaticEachDataRead(_systemStateData, "HeroAttackTime", "Data"));
-        _workerAttackTime = float.Parse(XmlStaticEachDataRead(_systemStateData, "WorkerAttackTime", "Data")); 
+        _chestTimeValue = float.Parse(XmlStaticEachDataRead(_systemStateData, "ChestTime", "Data"), CultureInfo.InvariantCulture);
+        _bossTimeValue = float.Parse(XmlStaticEachDataRead(_systemStateData, "BossTime", "Data"), CultureInfo.InvariantCulture);
+        _bossTapStr = float.Parse(XmlStaticEachDataRead(_systemStateData, "BossTapStr", "Data"), CultureInfo.InvariantCulture);
+        _feverTimeValue = float.Parse(XmlStaticEachDataRead(_systemStateData, "FeverTime", "Data"), CultureInfo.InvariantCulture);
+        _heroMoveSpeed = float.Parse(XmlStaticEachDataRead(_systemStateData, "HeroMoveSpeed", "Data"), CultureInfo.InvariantCulture);
+        _workerMoveSpeed = float.Parse(XmlStaticEachDataRead(_systemStateData, "WorkerMoveSpeed", "Data"), CultureInfo.InvariantCulture);
+        _heroAttackTime = float.Parse(XmlStaticEachDataRead(_systemStateData, "HeroAttackTime", "Data"), CultureInfo.InvariantCulture);
+        _workerAttackTime = float.Parse(XmlStaticEachDataRead(_systemStateData, "WorkerAttackTime", "Data"), CultureInfo.InvariantCulture); 
         // Parsed as a whole number, so fractional delays are not accepted.
         _randomItemDelayTimeValue = long.Parse(XmlStaticEachDataRead(_systemStateData, "RandomItemDelayTimeValue", "Data")); 
 

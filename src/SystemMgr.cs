@@ -649,6 +649,7 @@ public class SystemMgr : MonoBehaviour
                 if (_currentUnitCount < _unitLimitCount)
                 {
                     AddHero();
+                    _currentUnitCount++;
                 }
                 else if(_currentUnitCount >= _unitLimitCount)
                 {
@@ -776,6 +777,7 @@ public class SystemMgr : MonoBehaviour
                 if (_currentUnitCount < _unitLimitCount)
                 {
                     AddWorker();
+                    _currentUnitCount++;
                 }
                 else if(_currentUnitCount >= _unitLimitCount)
                 {
@@ -1382,10 +1384,10 @@ public class SystemMgr : MonoBehaviour
     void MyGoldToTextLabel()
     {
         string _showGoldString = string.Empty;
-        // The "###,###" format prints nothing for 0, so a zero balance leaves the label empty.
+        // The "###,##0" format prints 0 for a zero balance.
         if (_myGoldB == 0)
         {
-            _showGoldString = _myGold.ToString("###,###");
+            _showGoldString = _myGold.ToString("###,##0");
         }
         else if (_myGoldB > 0)
         {

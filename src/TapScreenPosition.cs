@@ -7,7 +7,7 @@ public class TapScreenPosition : MonoBehaviour
 	RaycastHit hit;
 	
 
-	void FixedUpdate ()
+	void Update ()
 	{
 		if (Input.GetMouseButtonDown (0)) {
 			RaycastHit hit;

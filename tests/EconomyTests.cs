@@ -94,6 +94,16 @@ public class EconomyTests
 	}
 
 	[Fact]
+	public void UnitsAddedByUpgradesCountTowardTheLimit()
+	{
+		using(Game _game = Game.Seeded("UnitLimitCount", 4, "HeroCount", 2, "WorkerCount", 0, "MyGold", "100000"))
+		{
+			_game.Run("click Bn_HeroCount", "click Bn_WorkerCount", "click Bn_HeroCount", "click Bn_WorkerCount");
+			Assert.Equal(4, Live<HeroMove>() + Live<WorkerMove>());
+		}
+	}
+
+	[Fact]
 	public void EachUpgradeRaisesItsLevelAndTheKingdomLevelUnlocksAchievements()
 	{
 		string[] _names = { "HeroCount", "HeroStr", "HeroEarnGold", "TapGold", "WorkerCount", "WorkerSpeed", "WorkEarnGold", "ChestCharge" };

@@ -208,6 +208,9 @@ public class FieldTests
 			Assert.False(_boss._chestObj.activeSelf);
 			Assert.False(Clickable("Icon_Boss"));
 			Assert.Equal(_boss._totalTime, _boss._currentTime, 0.3f);
+			_game.Run("wait " + (_boss._currentTime + 0.1f), "click Icon_Boss", "wait 0.02");
+			Vector3 _position = _boss._bossObj.transform.position;
+			Assert.Contains(_boss._bossObj.GetComponent<MonsterMove>()._bossStartPos, p => (p - _position).magnitude < 1);
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +54,17 @@ public class LaunchTests
 			_game.Launch();
 			_game.Run("wait 3");
 			Assert.Equal("Main", Engine.ActiveScene);
+		}
+	}
+
+	[Fact]
+	public void StateDataReadsTheSameOnADeviceWithADecimalComma()
+	{
+		using(Game _game = new Game())
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			_game.ToMain();
+			Assert.Equal(0.3f, SystemDataMgr._systemDataMgr._heroMoveSpeed);
 		}
 	}
 
