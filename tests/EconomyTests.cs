@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5 to 9: tap and camera, units and gold, upgrades and achievements, ruby shop, offline gold.</summary>
+/// <summary>Tap and camera, units and gold, upgrades and achievements, ruby shop, offline gold.</summary>
 public class EconomyTests
 {
 	static long Gold { get { return SystemMgr._systemMgr._myGoldB * 1000000000000000 + SystemMgr._systemMgr._myGold; } }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 to 14: buildings, conquest, items, chest, boss.</summary>
+/// <summary>Buildings, conquest, items, chest, boss.</summary>
 public class FieldTests
 {
 	static bool Clickable(string name)

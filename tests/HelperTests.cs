@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 24 to 27: back key, cheats, sounds, scene helpers.</summary>
+/// <summary>Back key, cheats, sounds, scene helpers.</summary>
 public class HelperTests
 {
 	static GameObject With<T>() where T : Component

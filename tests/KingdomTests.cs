@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15 to 18: fever, mini game, kingdoms, rebirth.</summary>
+/// <summary>Fever, mini game, kingdoms, rebirth.</summary>
 public class KingdomTests
 {
 	/// <summary>Fields 12 to 79 of a packed kingdom (buildings, items, rare items, achievements).</summary>

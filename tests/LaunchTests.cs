@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 4: first launch, login, intro, language.</summary>
+/// <summary>First launch, login, intro, language.</summary>
 public class LaunchTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19 to 23: mailbox, coupon, options and sound, rate popup, leaderboard.</summary>
+/// <summary>Mailbox, coupon, options and sound, rate popup, leaderboard.</summary>
 public class ServiceTests
 {
 	static bool Active(string name)
