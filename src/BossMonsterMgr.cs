@@ -34,7 +34,7 @@ public class BossMonsterMgr : MonoBehaviour
 			// Counts down from _totalTime. The icon's dark overlay shrinks with the remaining
 			// share, so 30 of 60 seconds left gives a fill of 0.5.
 			_currentTime -= Time.deltaTime;
-			_iconBossBlack.fillAmount = (float)_currentTime / (float)_totalTime;
+			_iconBossBlack.fillAmount = _currentTime / _totalTime;
 			_labelLeftTime.text = ((int)_currentTime).ToString();
 
 			if(_currentTime <= 0.0f) 

@@ -124,7 +124,7 @@ public class BuildingState : MonoBehaviour
 
 		float _purchaseUp0 = BuffMgr._buffMgr.PurchaseBuffEarnGold(PlayerPrefs.GetInt("PurchaseBuff_0"));
 		// The bonus is cut down to a whole number, so 12000 with a 30% buff adds 3600.
-		long _purchaseUp1 = (long)((float)_valueGold * _purchaseUp0 * 0.01f);
+		long _purchaseUp1 = (long)(_valueGold * _purchaseUp0 * 0.01f);
 		_valueGold += _purchaseUp1;
 		return _valueGold;
 	}
@@ -137,7 +137,7 @@ public class BuildingState : MonoBehaviour
 		_valueGold = (_lv + _buildingNum + 1) * 50000 * ((_buildingNum + 1) * 10);
 
 		float _purchaseUp0 = BuffMgr._buffMgr.PurchaseBuffLvupGold(PlayerPrefs.GetInt("PurchaseBuff_1"));
-		long _purchaseUp1 = (long)((float)_valueGold * _purchaseUp0 * 0.01f);
+		long _purchaseUp1 = (long)(_valueGold * _purchaseUp0 * 0.01f);
 		_valueGold -= _purchaseUp1;
 		return _valueGold;
 	}

@@ -35,7 +35,7 @@ public class ConquestMgr : MonoBehaviour
 		float _y = 370;
 		for(int _i = 0; _i < 5; _i++)
 		{
-			GameObject _clone = (GameObject)UnityEngine.Object.Instantiate(_conquestSlotOrizin);
+			GameObject _clone = (GameObject)Instantiate(_conquestSlotOrizin);
 			_conquestAll[_i] = _clone.GetComponent<ConquestState>();
 			_conquestAll[_i].name = "Conquest" + _i;
 			_conquestAll[_i].transform.parent = _panelConquest;

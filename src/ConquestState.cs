@@ -88,7 +88,7 @@ public class ConquestState : MonoBehaviour {
 		_rubyIcon.SetActive(false);
 
 		// Points per minute equal the level, so level 3 earns 3 points each minute.
-		_conquestGetCount = (long)_conquestLv;
+		_conquestGetCount = _conquestLv;
 
 		if(_conquestLv > 0)
 		{

@@ -170,7 +170,7 @@ public class HeroMove : MonoBehaviour
     {
         GameObject _call = SystemMgr._systemMgr.RandomMonsterCall();
 
-        UnityEngine.GameObject _monster = Instantiate(_call) as GameObject;
+        GameObject _monster = Instantiate(_call) as GameObject;
         _monster.transform.parent = SystemMgr._systemMgr._heroGroup.transform;
         // The monster spawns exactly where the hero is heading.
         _monster.transform.position = _targetObj.transform.position;

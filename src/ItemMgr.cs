@@ -101,7 +101,7 @@ public class ItemMgr : MonoBehaviour
 			_spawnRareSlotObj.name = "RareItemSlot_" + i.ToString();
 			_spawnRareSlotObj.transform.parent = _screenScrollViewRare;
 			_spawnRareSlotObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-			_spawnRareSlotObj.transform.localPosition = new Vector3((float)_xPos, _yPos, 1.0f);
+			_spawnRareSlotObj.transform.localPosition = new Vector3(_xPos, _yPos, 1.0f);
 			_spawnRareSlotObj.GetComponent<RareItemState>()._itemId = i;
 
 			_spawnRareSlotObj.SendMessage("SlotStart");

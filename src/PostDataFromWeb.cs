@@ -66,7 +66,7 @@ public class PostDataFromWeb : MonoBehaviour
 			if(_checkNum == 1){
 			Debug.Log("다운로드 성공");
 			_loadLog = _dataText;
-			((MonoBehaviour)PostMgr._postMgr).SendMessage("CallPost", _dataText);
+			PostMgr._postMgr.SendMessage("CallPost", _dataText);
 			}else{
 				Debug.Log("파일 없음. 다운로드 실패");
 				_loadLog = "파일 없음. 다운로드 실패";

@@ -50,7 +50,7 @@ public class PostItem : MonoBehaviour {
 			_bnGetReward.SetActive(false);
 			_bnBg.spriteName = "Window_05";
 
-			((MonoBehaviour)PostMgr._postMgr).SendMessage("ConfirmPost");
+			PostMgr._postMgr.SendMessage("ConfirmPost");
 		}
 
 

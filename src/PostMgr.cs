@@ -102,11 +102,11 @@ public class PostMgr : MonoBehaviour {
 		if(CheckGameVersion(_gameVersion) == false){
 			if(Application.platform == RuntimePlatform.Android){
 				string _message = "The version in the store \nand current version is different.\nPlease, check the update.";
-				((MonoBehaviour)SystemMgr._systemMgr).SendMessage("ShowInfoMessage",_message);
+				SystemMgr._systemMgr.SendMessage("ShowInfoMessage",_message);
 			}
 			
 			if(Application.platform == RuntimePlatform.IPhonePlayer){
-				((MonoBehaviour)SystemMgr._systemMgr).SendMessage("UpdateCheckMessage");
+				SystemMgr._systemMgr.SendMessage("UpdateCheckMessage");
 			}
 		}
 

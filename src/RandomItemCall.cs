@@ -151,7 +151,7 @@ public class RandomItemCall : MonoBehaviour {
 			CallGoldInfo(_value);
 		}
 
-		((MonoBehaviour)SystemMgr._systemMgr).SendMessage("SoundPlayClear");
+		SystemMgr._systemMgr.SendMessage("SoundPlayClear");
 		GameObject.Find ("Bn_ShowRandomItemUi").SendMessage ("OnClick");
 
 		StartCoroutine(FxCall());
@@ -203,7 +203,7 @@ public class RandomItemCall : MonoBehaviour {
 		_itemName = _itemSlot._itemName;
 		
 	    string _get = LanguageDataLoad._languageDataLoad._languageDb["TRANS_100"];
-        ((MonoBehaviour)SystemMgr._systemMgr).SendMessage("ShowItemAddMessage", "[" + _itemName + "] " + _get);
+        SystemMgr._systemMgr.SendMessage("ShowItemAddMessage", "[" + _itemName + "] " + _get);
 
 
 		

@@ -236,7 +236,7 @@ public class SystemMgr : MonoBehaviour
 
         _soundDataAssetLink = GameObject.Find("SoundDataAssetLink").GetComponent<SoundDataAssetLink>();
 
-        _audio = GetComponent<AudioSource>() as AudioSource;
+        _audio = GetComponent<AudioSource>();
 
         _homeObj = GameObject.Find("Home_Tower");
         _textHomeLv = GameObject.Find("Text_HomeLv").GetComponent<TextMesh>();
@@ -1170,7 +1170,7 @@ public class SystemMgr : MonoBehaviour
         _dpsGoldBuilding = 0;
         for (int _i = 0; _i < 7; ++_i)
         {
-            BuildingState _bs = GameObject.Find("Building" + _i.ToString()).GetComponent<BuildingState>() as BuildingState;
+            BuildingState _bs = GameObject.Find("Building" + _i.ToString()).GetComponent<BuildingState>();
             if (_bs._buildingLv > 0)
             {
                 _dpsGoldBuilding += _bs._buildingGetGold;
