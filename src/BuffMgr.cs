@@ -37,18 +37,14 @@ public class BuffMgr : MonoBehaviour
 
 	public float PurchaseBuffEarnGold(int _lv)
 	{
-		float _upgradeCount = 0;		
 		// Earn buff is 10% per level, so level 3 gives +30% income.
-		_upgradeCount = _lv * 10;
-		return _upgradeCount;
+		return _lv * 10;
 	}
 
 	public float PurchaseBuffLvupGold(int _lv)
 	{
-		float _upgradeCount = 0;		
 		// Cost buff is 1% per level, so level 3 makes upgrades 3% cheaper.
-		_upgradeCount = _lv;
-		return _upgradeCount;
+		return _lv;
 	}
 
 	int PurchaseBuffNeedRuby(int _lv)

@@ -45,8 +45,7 @@ public class EventCouponMgr : MonoBehaviour {
 		}
 		else if(_value == "99")
 		{
-			int _get = 1000;
-			SystemMgr._systemMgr.BuyRubyEventCoupon(_get);
+			SystemMgr._systemMgr.BuyRubyEventCoupon(1000);
 		}
 	}
 	void EnterCouponFail()

@@ -46,9 +46,7 @@ public class HeroMove : MonoBehaviour
 
     private float CallMoveSpeed()
     {
-        float _returnData = 0;
-        _returnData = SystemFormulaMgr._systemFormulaMgr.HeroMoveSpeed();
-        return _returnData;
+        return SystemFormulaMgr._systemFormulaMgr.HeroMoveSpeed();
     }
 
 

@@ -31,8 +31,7 @@ public class ItemState : MonoBehaviour
 	{
 		 _itemCount = PlayerPrefs.GetInt("Item_" + _itemId.ToString());	
 		
-		 string _itemBuffSet = LanguageDataLoad._languageDataLoad._languageDb["TRANS_" + (_itemId+105).ToString()];
-		 _itemName = _itemBuffSet;
+		 _itemName = LanguageDataLoad._languageDataLoad._languageDb["TRANS_" + (_itemId+105).ToString()];
 
 
 		_labelItemName.text = _itemName;

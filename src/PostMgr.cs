@@ -121,8 +121,7 @@ public class PostMgr : MonoBehaviour {
 	bool CheckGameVersion (string _versionCode)
 	{
 		bool _checkBool = false;
-		string _phoneVersion = "0";
-		_phoneVersion = Application.version;
+		string _phoneVersion = Application.version;
 		Debug.Log ("phone_" + _phoneVersion);
 		if (_phoneVersion == _versionCode) {
 			_checkBool = true;

@@ -48,8 +48,7 @@ public class RareItemState : MonoBehaviour
 
         // Item names sit at TRANS_115 upward, so item 3 reads TRANS_118.
         int _transNumber = _itemId + 115;
-        string _transLanguage = LanguageDataLoad._languageDataLoad._languageDb["TRANS_" + _transNumber.ToString()];
-        _itemName = _transLanguage;
+        _itemName = LanguageDataLoad._languageDataLoad._languageDb["TRANS_" + _transNumber.ToString()];
         _labelItemName.text = _itemName;
         _labelItemInfo.text = string.Empty;
 

@@ -15,19 +15,11 @@ public class SystemFormulaMgr : MonoBehaviour {
 	}
 		
 	public long HeroCount(int _lv) {
-		int _count = 0;
-
-		_count = _lv;
-
-		return _count;
+		return _lv;
 	}
 
 	public float HeroStr(int _lv) {
-		float _str = 0;
-
-		_str = _lv;
-
-		return _str;
+		return _lv;
 	}
 
 	public long HeroEarnGold(int _lv) {
@@ -59,19 +51,11 @@ public class SystemFormulaMgr : MonoBehaviour {
 	}
 
 	public long WorkerCount(int _lv) {
-		int _count = 0;
-
-		_count = _lv;
-
-		return _count;
+		return _lv;
 	}
 
 	public float WorkerSpeed(int _lv) {
-		float _speed = 0;
-
-		_speed= _lv;
-
-		return _speed;
+		return _lv;
 	}
 
 	public long WorkerEarnGold(int _lv) {
@@ -89,11 +73,7 @@ public class SystemFormulaMgr : MonoBehaviour {
 	}
 
 	public float ChestCharge(int _lv) {
-		float _charge = 0;
-
-		_charge = _lv;
-
-		return _charge;
+		return _lv;
 	}
 
 	public float CooltimeChest() {

@@ -94,10 +94,9 @@ public class WebDataMgr : MonoBehaviour
 		bool _okok = false;
 
 
-		string theVariable = _text;
 		Regex rxNoSpecial = new Regex(@"[^a-zA-Z_0-9]"); //영문만 + 숫자
 		
-		bool hasSpecial = rxNoSpecial.IsMatch(theVariable);
+		bool hasSpecial = rxNoSpecial.IsMatch(_text);
 		
 		if (hasSpecial) {
 			_okok = false;

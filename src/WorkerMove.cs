@@ -35,12 +35,7 @@ public class WorkerMove : MonoBehaviour
 
 	float CallMoveSpeed ()
 	{
-
-		float _speedStack = 0;
-
-		_speedStack = SystemFormulaMgr._systemFormulaMgr.WorkerMoveSpeed ();
-
-		return _speedStack;
+		return SystemFormulaMgr._systemFormulaMgr.WorkerMoveSpeed ();
 	}
 
 	void FixedUpdate ()
