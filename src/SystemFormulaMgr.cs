@@ -116,37 +116,37 @@ public class SystemFormulaMgr : MonoBehaviour {
 	}
 
 	public float BossTapStr() {
-		float _cooltime = 0;
+		float _tapStr = 0;
 		float _bossTapStr = SystemDataMgr._systemDataMgr._bossTapStr;
 		float _buffCount = BuffMgr._buffMgr._buffCountGroup [1];
 		float _buffValue = _buffCount * 2;
 
-		_cooltime = _bossTapStr + _buffValue;
+		_tapStr = _bossTapStr + _buffValue;
 
-		return _cooltime;
+		return _tapStr;
 	}
 
 	public float HeroMoveSpeed() {
-		float _cooltime = 0;
+		float _speed = 0;
 		float _heroMoveSpeed = SystemDataMgr._systemDataMgr._heroMoveSpeed;
 		float _buffCount = BuffMgr._buffMgr._buffCountGroup [4];
 		// Each buff point adds a thousandth to the move speed.
 		float _buffValue = _buffCount * 0.001f;
 
-		_cooltime = _heroMoveSpeed + _buffValue;
+		_speed = _heroMoveSpeed + _buffValue;
 
-		return _cooltime;
+		return _speed;
 	}
 
 	public float WorkerMoveSpeed() {
-		float _cooltime = 0;
+		float _speed = 0;
 		float _workerMoveSpeed = SystemDataMgr._systemDataMgr._workerMoveSpeed;
 		float _buffCount = BuffMgr._buffMgr._buffCountGroup [5];
 		float _buffValue = _buffCount * 0.001f;
 
-		_cooltime = _workerMoveSpeed + _buffValue;
+		_speed = _workerMoveSpeed + _buffValue;
 
-		return _cooltime;
+		return _speed;
 	}
 
 	public float HeroAttackTime() {

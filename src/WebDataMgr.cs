@@ -91,7 +91,7 @@ public class WebDataMgr : MonoBehaviour
 
 	bool NameStringCheck (string _text)
 	{
-		bool _okok = false;
+		bool _isValid = false;
 
 
 		Regex rxNoSpecial = new Regex(@"[^a-zA-Z_0-9]"); //영문만 + 숫자
@@ -99,12 +99,12 @@ public class WebDataMgr : MonoBehaviour
 		bool hasSpecial = rxNoSpecial.IsMatch(_text);
 		
 		if (hasSpecial) {
-			_okok = false;
+			_isValid = false;
 		}else{
-			_okok = true;
+			_isValid = true;
 		}
 
-		return _okok;
+		return _isValid;
 	}
 
 

@@ -30,7 +30,7 @@ public class WorkerMove : MonoBehaviour
 		_heroSkin.GetComponent<SkinnedMeshRenderer>().material = SystemMgr._systemMgr.HeroMaterial ();
 
 		RandomTarget ();
-		StartCoroutine (TestRandomSubmit ());
+		StartCoroutine (RandomSubmit ());
 	}
 
 	float CallMoveSpeed ()
@@ -114,7 +114,7 @@ public class WorkerMove : MonoBehaviour
 		_heroAnimator.Play (_aniName[2]);
 	}
 
-	IEnumerator TestRandomSubmit ()
+	IEnumerator RandomSubmit ()
 	{
 		
 		float _random = Random.Range (2f,6f);
@@ -122,7 +122,7 @@ public class WorkerMove : MonoBehaviour
 		yield return new WaitForSeconds (_random);
 		
 		SystemMgr._systemMgr.FxSubmitHero (gameObject,(int)_random);
-		StartCoroutine (TestRandomSubmit ());
+		StartCoroutine (RandomSubmit ());
 	}
 
 }
