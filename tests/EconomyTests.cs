@@ -98,7 +98,7 @@ public class EconomyTests
 	{
 		using(Game _game = Game.Seeded("UnitLimitCount", 4, "HeroCount", 2, "WorkerCount", 0, "MyGold", "100000"))
 		{
-			_game.Run("click Bn_HeroCount", "click Bn_WorkerCount", "click Bn_HeroCount", "click Bn_WorkerCount");
+			_game.Run("wait 2", "click Bn_HeroCount", "click Bn_WorkerCount", "click Bn_HeroCount", "click Bn_WorkerCount");
 			Assert.Equal(4, Live<HeroMove>() + Live<WorkerMove>());
 		}
 	}
